@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ClickToSetUnactive : MonoBehaviour {
+    /// <summary>
+    /// Closes this panel on any tap or the Escape key.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            setUnactive();
+        }
+        if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Escape))
+	    {
+	    	setUnactive();
+	    }
+    }
+
+    void setUnactive()
+    {
+        this.gameObject.SetActive(false);
+    }
+}

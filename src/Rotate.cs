@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Rotate : MonoBehaviour {
+	Vector3 angle;
+
+	public Rotate() {}
+
+	void Start() {
+		angle = transform.eulerAngles;
+	}
+
+	void Update() {
+        // Spins about the y axis at 100 degrees per second, independent of frame rate.
+        angle.y += Time.deltaTime * 100;
+        transform.eulerAngles = angle;
+    }
+}

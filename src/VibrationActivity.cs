@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The Java classes are looked up when this class is first touched, so use it only on an Android
+/// player.
+/// </summary>
+public static class VibrationActivity {
+	public static AndroidJavaClass activityClass = new AndroidJavaClass("com.izaron.androideffects.vibration.MyMainActivity");
+	public static AndroidJavaClass unityActivityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+	public static AndroidJavaObject activityObj = unityActivityClass.GetStatic<AndroidJavaObject>("currentActivity");
+}
