@@ -368,6 +368,7 @@ public class MainScript : MonoBehaviour {
 			Database.playerUseLuckyPatcher = true;
 		}
 		PlayerPrefs.SetInt ("NgamNonIsCloudSaving", 0);
+		functionAfterLoaded ();
 	}
 
 	void setPushNotification(){
