@@ -36,4 +36,8 @@ public abstract class GameTest : IDisposable {
 	protected static bool Shown(string path) { GameObject g = EngineHost.Find(path); return g != null && g.activeInHierarchy; }
 	protected static string Text(string path) { return EngineHost.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
 	protected static IEnumerable<string> LogSince(int from) { return EngineHost.Log.Skip(from); }
+
+	// clicks a shown button, as EngineHost.Click does for a path, then runs that frame
+	protected static void Press(GameObject button) { Assert.True(EngineHost.Click(button)); EngineHost.RunFrames(1); }
+	protected static void Press(string path) { Assert.True(EngineHost.Click(path)); EngineHost.RunFrames(1); }
 }

@@ -127,8 +127,10 @@ namespace UnityEngine {
 			kecoa.kecoaChild = go("kecoaChild", kecoa.kecoa);
 			kecoa.sandal = go("sandal", kecoaGO, false);
 
-			// the upgrade panel: its last four children are the tab panels it switches between
-			GameObject upgradeUI = ui.UpgradeUI = go("UpgradeUI", canvas, false);
+			// the upgrade panel: its last four children are the tab panels it switches between. It is
+			// open on the shop (IAP) tab when the scene loads, so the shop's rows are awake for the
+			// refreshes that reach them before the player opens that tab.
+			GameObject upgradeUI = ui.UpgradeUI = go("UpgradeUI", canvas);
 			GameObject opt = go("BGOpt", upgradeUI);
 			text("txt_value", go("ui_PlayerMultiplier", opt));
 			text("txt_value", go("ui_TotalTarif", opt));
@@ -137,7 +139,7 @@ namespace UnityEngine {
 			ui.uiGantiChar = button("ui_gantiKarakter", upgradeUI, ui, "showPopupCharSelect").gameObject;
 			ui.uiGantiStage = button("ui_gantiStage", upgradeUI, ui, "showPopupStageSelect").gameObject;
 			ui.panelUIMissionUpgrade = go("PanelMission", upgradeUI, false);
-			ui.panelUIIAPUpgrade = go("PanelIAP", upgradeUI, false);
+			ui.panelUIIAPUpgrade = go("PanelIAP", upgradeUI);
 			ui.panelUIRouteUpgrade = go("PanelRoute", upgradeUI, false);
 			ui.panelUIStageUpgrade = go("PanelStage", upgradeUI, false);
 			ui.panelUICharUpgrade = go("PanelChar", upgradeUI, false);

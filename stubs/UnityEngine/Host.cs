@@ -71,8 +71,8 @@ namespace UnityEngine {
 		}
 
 		// a click on a Button that is shown, enabled and interactable
-		public static bool Click(string path) {
-			GameObject g = Find(path);
+		public static bool Click(string path) { return Click(Find(path)); }
+		public static bool Click(GameObject g) {
 			Button b = g == null ? null : g.GetComponent<Button>();
 			if (b == null || !b.isActiveAndEnabled || !b.interactable) return false;
 			try { b.onClick.Invoke(); } catch (Exception e) { Debug.LogError((e is TargetInvocationException t ? t.InnerException : e).ToString()); }
