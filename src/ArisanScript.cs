@@ -114,7 +114,7 @@ public class ArisanScript : MonoBehaviour {
 		btnIklan.GetComponent<Button>().onClick.RemoveAllListeners();
 		btnIklan.GetComponent<Button>().onClick.AddListener(() => {
 			// A view is used up on click, before the ad's result is known.
-			PlayerPrefs.SetInt("LorvoliaNonVideoAdsLimit", PlayerPrefs.GetInt("LorvoliaNonVideoAdsLimit") - 1);
+			PlayerPrefs.SetInt("NgamNonVideoAdsLimit", PlayerPrefs.GetInt("NgamNonVideoAdsLimit") - 1);
 			ShowRewardedAd();
 			FirebaseAnalytics.LogEvent("click_iklan_arisandouble");
 		});
@@ -128,11 +128,11 @@ public class ArisanScript : MonoBehaviour {
 		mainScript.theUI.saveDataToCloud();
 
 		// With no stored key, the player gets one ad view.
-		if (!PlayerPrefs.HasKey("LorvoliaNonVideoAdsLimit")) {
-			PlayerPrefs.SetInt("LorvoliaNonVideoAdsLimit", 1);
+		if (!PlayerPrefs.HasKey("NgamNonVideoAdsLimit")) {
+			PlayerPrefs.SetInt("NgamNonVideoAdsLimit", 1);
 		}
 		
-		currentLimit = PlayerPrefs.GetInt("LorvoliaNonVideoAdsLimit");
+		currentLimit = PlayerPrefs.GetInt("NgamNonVideoAdsLimit");
 		
 		if (currentLimit <= 0) {
 			btnIklan.GetComponent<Button>().interactable = false;
@@ -146,7 +146,7 @@ public class ArisanScript : MonoBehaviour {
 		
 		// The premium pass replaces the ad handler. The extra 3x makes 4x in total, e.g. 5000 base
 		// pays 15000 more and shows 20000.
-		if (PlayerPrefs.GetInt("LorvoliaNonDataArisanJitu") == 1) {
+		if (PlayerPrefs.GetInt("NgamNonDataArisanJitu") == 1) {
 			btnOk.SetActive(false);
 			btnIklan.GetComponent<Button>().interactable = true;
 			btnIklan.transform.FindChild("txt").GetComponent<Text>().text = "Arisan Jitu";

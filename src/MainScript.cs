@@ -684,8 +684,8 @@ public class MainScript : MonoBehaviour {
 			tukangKendang.transform.eulerAngles = new Vector3 (0f, -35f, 0f);
 		}
 
-		// The active drummer time is capped at 60 seconds.
-		if(timeLeft > 60) timeLeft = 60;
+		// The active drummer time is capped at 120 seconds, what an ad's reward asks for.
+		if(timeLeft > 120) timeLeft = 120;
 		timerActiveTukangKendang = timeLeft;
 		// After a call, the next one waits 7200 seconds (2 hours).
 		timerWaitTukangKendang = (120*60); // 2jam

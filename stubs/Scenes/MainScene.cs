@@ -37,7 +37,7 @@ namespace UnityEngine {
 			supir.arraySoundSopir = clips("soundSopir", 6);
 			main.pakSupir = supirGO;
 
-			main.tukangKendang = at(go("TukangKendang", mainGO), -2.7f, 0.5f, -6.6f);
+			main.tukangKendang = at(go("TukangKendang", mainGO, false), -2.7f, 0.5f, -6.6f);
 			main.tukangKendang.layer = 8;
 			go("Visual", main.tukangKendang);
 			add<BoxCollider>(main.tukangKendang);

@@ -11,7 +11,7 @@ namespace UnityEngine {
 			ui.UIPopupLoadGame = popup("UIPopupLoadGame", p, true);
 			ui.UIPopupDuitKurang = popup("UIPopupDuitKurang", p, true);
 			ui.UIPopupYesNo = popup("UIPopupYesNo", p, false);
-			ui.UIPopupYes = popup("UIPopupYes", p, false);
+			ui.UIPopupYes = popup("UIPopupYes", p, true);
 			ui.UIPopupYesBtnLong = popup("UIPopupYesBtnLong", p, false);
 			ui.UIPopupYesForce = popup("UIPopupYesForce", p, false);
 			ui.UIPopupLoginFacebook = popup("UIPopupLoginFacebook", p, true);
