@@ -1058,6 +1058,7 @@ public class UIManager : MonoBehaviour {
 
 
     public void saveDataToCloud() {
+        saveDataToCloudManual();
     }
 
     public void loadDataFromCloud() {

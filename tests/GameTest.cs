@@ -40,4 +40,12 @@ public abstract class GameTest : IDisposable {
 	// clicks a shown button, as EngineHost.Click does for a path, then runs that frame
 	protected static void Press(GameObject button) { Assert.True(EngineHost.Click(button)); EngineHost.RunFrames(1); }
 	protected static void Press(string path) { Assert.True(EngineHost.Click(path)); EngineHost.RunFrames(1); }
+
+	// a word typed into the coupon popup, opened from the options
+	protected static void coupon(string word) {
+		Press("Canvas/MainUI/btn_options");
+		Press("Canvas/PopupUI/UIPopupOption/btn_kupon");
+		Assert.True(EngineHost.Type("Canvas/PopupUI/UIPopupKupon/InputField", word));
+		Press("Canvas/PopupUI/UIPopupKupon/btn_ok");
+	}
 }

@@ -246,13 +246,6 @@ public class ProgressTests : GameTest {
 		Assert.Contains(Find<MainScript>().arrayKomentarPenonton, c => c == "Kereeen, dari server!");
 	}
 
-	void coupon(string word) {
-		Press("Canvas/MainUI/btn_options");
-		Press("Canvas/PopupUI/UIPopupOption/btn_kupon");
-		Assert.True(EngineHost.Type("Canvas/PopupUI/UIPopupKupon/InputField", word));
-		Press("Canvas/PopupUI/UIPopupKupon/btn_ok");
-	}
-
 	[Fact]
 	public void TheCouponWordsForLanguagesSwitchIt() {
 		StartReturningPlayer();

@@ -11,6 +11,8 @@ using System.Threading;
 
 public static class GameServer {
 	static HttpListener listener;
+	// the server's clock (tests may set it)
+	internal static Func<DateTime> utcNow = () => DateTime.UtcNow;
 
 	// starts serving the folder (by default the files shipped beside the game) and returns the base address
 	public static string Start(string folder = null) {
@@ -38,7 +40,7 @@ public static class GameServer {
 			HttpListenerContext context;
 			try { context = server.GetContext(); } catch (Exception) { return; }
 			string path = context.Request.Url.AbsolutePath;
-			DateTime serverTime = DateTime.UtcNow.AddHours(7);
+			DateTime serverTime = utcNow().AddHours(7);
 			string file = Path.GetFullPath(Path.Combine(folder, path.TrimStart('/')));
 			byte[] body = null;
 			if (path.EndsWith("/checkServerTimeHour.php")) body = Encoding.UTF8.GetBytes(serverTime.Hour.ToString());

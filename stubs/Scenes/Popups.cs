@@ -58,7 +58,7 @@ namespace UnityEngine {
 			button("btn_indonesia", language, ui, "changeLanguage", "indonesia");
 			button("btn_english", language, ui, "changeLanguage", "english");
 
-			GameObject kupon = popup("UIPopupKupon", p, true);
+			GameObject kupon = popup("UIPopupKupon", p, false);
 			KuponChecker checker = add<KuponChecker>(kupon);
 			InputField code = add<InputField>(go("InputField", kupon));
 			code.textComponent = text("Text", code.gameObject);

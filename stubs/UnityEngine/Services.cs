@@ -77,6 +77,7 @@ namespace UnityEngine.Purchasing {
 	// onPurchaseComplete to the row's handler
 	public class IAPButton : Behaviour {
 		internal static bool storeAnswersPaid;
+		static IAPButton() { Engine.Reset += () => storeAnswersPaid = false; }
 		public string productId;
 		public UnityEvent onPurchaseComplete = new UnityEvent();
 		public UnityEvent onPurchaseFailed = new UnityEvent();
