@@ -90,7 +90,7 @@ namespace UnityEngine {
 			text("txt_notif", ui.btnDailyRewards.transform.FindChild("icon_new").gameObject);
 			ui.btnCapture = ui.MainUICaptureButton = withNew(button("btn_capture", mainUI, ui, "requestPermissionBeforeCapture").gameObject);
 			ui.btnOptions = button("btn_options", mainUI, ui, "showPopupOption").gameObject;
-			ui.btnExternalMusic = withNew(button("ButtonExtBGM", mainUI, ui, "requestPermissionBeforeFileBrowser").gameObject, true);
+			ui.btnExternalMusic = withNew(button("ButtonExtBGM", mainUI, ui, "togglePopupUIPlaylistMusic").gameObject, true);
 
 			GameObject panelCapture = ui.panelButtonCapture = go("PanelCapture", canvas, false);
 			button("btn_capture", panelCapture, ui, "clickCapture");
@@ -165,6 +165,7 @@ namespace UnityEngine {
 			// the music playlist
 			GameObject playlist = ui.panelUIPlaylistMusic = go("PanelPlaylist", mainUI, false);
 			go("Instructions", playlist);
+			button("btn_browse", playlist, ui, "requestPermissionBeforeFileBrowser");
 			GameObject playlistContent = go("Content", playlist);
 			add<ContentSizeFitter>(playlistContent).enabled = false;
 			ExternalMusicManager music = add<ExternalMusicManager>(go("ExternalMusicManager"));

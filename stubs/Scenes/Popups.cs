@@ -5,20 +5,27 @@ using UnityEngine.UI;
 namespace UnityEngine {
 	internal static partial class Placeholders {
 		static void popups(UIManager ui, MainScript main) {
+			// later children are drawn on top: the options first, the popups opened from them after,
+			// the messages and questions that come over any popup last
 			GameObject p = ui.PopupUI = go("PopupUI", ui.gameObject);
+			GameObject option = ui.UIPopupOption = popup("UIPopupOption", p, true);
+			foreach (string t in new[] { "Music", "Sound", "Vibrate", "Vfx" }) button("btn_" + t.ToLower(), option, ui, "toggle" + t);
+			GameObject google = go("GoogleContent", option);
+			text("txt_username", google);
+			button("btn_loadCloud", google, ui, "loadDataFromCloudManual");
+			button("btn_saveCloud", google, ui, "saveDataToCloudManual");
+			button("btn_leaderboard", google, ui, "postScoreToLeaderboard");
+			button("btn_achievements", google, ui, "showAchievementsBoard");
+			button("btn_language", option, ui, "showPopupLanguage");
+			button("btn_credits", option, ui, "showPopupCredits");
+			button("btn_stats", option, ui, "showPopupStats");
+			button("btn_info", option, ui, "checkInfoTerbaru");
+			button("btn_fanpage", option, ui, "openFBFanpage");
 
-			ui.UIPopupIntro = popup("UIPopupIntro", p, true);
-			ui.UIPopupLoadGame = popup("UIPopupLoadGame", p, true);
-			ui.UIPopupDuitKurang = popup("UIPopupDuitKurang", p, true);
-			ui.UIPopupYesNo = popup("UIPopupYesNo", p, false);
-			ui.UIPopupYes = popup("UIPopupYes", p, true);
-			ui.UIPopupYesBtnLong = popup("UIPopupYesBtnLong", p, false);
-			ui.UIPopupYesForce = popup("UIPopupYesForce", p, false);
 			ui.UIPopupLoginFacebook = popup("UIPopupLoginFacebook", p, true);
 			ui.UIPopupTutorialArisan = popup("UIPopupTutorialArisan", p, true);
 			ui.UIPopupTutorialMiniGame1 = popup("UIPopupTutorialMiniGame1", p, false);
 			ui.UIPopupTutorialMiniGame2 = popup("UIPopupTutorialMiniGame2", p, false);
-			ui.UIPopupLoading = popup("UIPopupLoading", p, false);
 			ui.UIPopupPermission = popup("UIPopupPermission", p, false);
 			ui.UIPopupStats = popup("UIPopupStats", p, true);
 			ui.UIPopupPaketRamadan = popup("UIPopupPaketRamadan", p, true);
@@ -39,20 +46,6 @@ namespace UnityEngine {
 			GameObject kendangAd = popup("UIPopupKendangIklan", p, false);
 			kendangAd.transform.FindChild("btn_ok").GetComponent<Button>().onClick.AddPersistentListener(add<KendangPopupScript>(kendangAd), "ShowRewardedAd");
 			ui.btnIconKendang.AddComponent<Button>().onClick.AddPersistentListener(kendangAd, "SetActive", true);
-
-			GameObject option = ui.UIPopupOption = popup("UIPopupOption", p, true);
-			foreach (string t in new[] { "Music", "Sound", "Vibrate", "Vfx" }) button("btn_" + t.ToLower(), option, ui, "toggle" + t);
-			GameObject google = go("GoogleContent", option);
-			text("txt_username", google);
-			button("btn_loadCloud", google, ui, "loadDataFromCloudManual");
-			button("btn_saveCloud", google, ui, "saveDataToCloudManual");
-			button("btn_leaderboard", google, ui, "postScoreToLeaderboard");
-			button("btn_achievements", google, ui, "showAchievementsBoard");
-			button("btn_language", option, ui, "showPopupLanguage");
-			button("btn_credits", option, ui, "showPopupCredits");
-			button("btn_stats", option, ui, "showPopupStats");
-			button("btn_info", option, ui, "checkInfoTerbaru");
-			button("btn_fanpage", option, ui, "openFBFanpage");
 
 			GameObject language = ui.UIPopupLanguage = popup("UIPopupLanguage", p, true);
 			button("btn_indonesia", language, ui, "changeLanguage", "indonesia");
@@ -129,6 +122,15 @@ namespace UnityEngine {
 			GameObject stages = ui.UIPopupStageSelect = popup("UIPopupStageSelect", p, true);
 			add<PopupSelectionScript>(stages);
 			for (int i = 0; i < 4; i++) add<UIContentStage>(selectionRow("Stage" + i, stages)).myID = i;
+
+			ui.UIPopupIntro = popup("UIPopupIntro", p, true);
+			ui.UIPopupLoadGame = popup("UIPopupLoadGame", p, true);
+			ui.UIPopupDuitKurang = popup("UIPopupDuitKurang", p, true);
+			ui.UIPopupYesNo = popup("UIPopupYesNo", p, false);
+			ui.UIPopupYes = popup("UIPopupYes", p, true);
+			ui.UIPopupYesBtnLong = popup("UIPopupYesBtnLong", p, false);
+			ui.UIPopupYesForce = popup("UIPopupYesForce", p, false);
+			ui.UIPopupLoading = popup("UIPopupLoading", p, false);
 		}
 
 		// a popup: its text, its OK button (which closes it when asked) and its close button
