@@ -416,11 +416,8 @@ public class UIManager : MonoBehaviour {
 
 
         // fungsiShaking sets the tips timer; once the player has been idle that long, the tips show.
-        if (timerTipsControl > 0) {
-            timerTipsControl -= 1;
-            if (timerTipsControl <= 0) {
-                UIPopupTipsControl.SetActive(true);
-            }
+        if (timerTipsControl > 0 && --timerTipsControl <= 0) {
+            UIPopupTipsControl.SetActive(true);
         }
 
         // Time is saved on every tick, including ticks where nothing else changed.

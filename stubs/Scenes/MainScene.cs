@@ -72,8 +72,8 @@ namespace UnityEngine {
 			ui.UIFeverTimer = add<Image>(go("img_feverTimer", mainUI));
 			ui.UITimerWaitKendang = text("txt_waitKendang", mainUI);
 			ui.UIDebugger = text("txt_debugger", mainUI);
-			ui.UIPopupMasKendangAktif = go("UIPopupMasKendangAktif", mainUI, false);
-			ui.UIPopupFeverMode = go("UIPopupFeverMode", mainUI, false);
+			text("txt_content", ui.UIPopupMasKendangAktif = go("UIPopupMasKendangAktif", mainUI, false), "The drummer is playing!");
+			text("txt_content", ui.UIPopupFeverMode = go("UIPopupFeverMode", mainUI, false), "FEVER!");
 			go("BGTab", mainUI);
 
 			ui.tabCharBtn = tab("btn_tabChar", mainUI, ui);

@@ -8,7 +8,7 @@ namespace UnityEngine {
 			// later children are drawn on top: the options first, the popups opened from them after,
 			// the messages and questions that come over any popup last
 			GameObject p = ui.PopupUI = go("PopupUI", ui.gameObject);
-			GameObject option = ui.UIPopupOption = popup("UIPopupOption", p, true);
+			GameObject option = ui.UIPopupOption = popup("UIPopupOption", p, true, "Options");
 			foreach (string t in new[] { "Music", "Sound", "Vibrate", "Vfx" }) button("btn_" + t.ToLower(), option, ui, "toggle" + t);
 			GameObject google = go("GoogleContent", option);
 			text("txt_username", google);
@@ -23,18 +23,18 @@ namespace UnityEngine {
 			button("btn_fanpage", option, ui, "openFBFanpage");
 
 			ui.UIPopupLoginFacebook = popup("UIPopupLoginFacebook", p, true);
-			ui.UIPopupTutorialArisan = popup("UIPopupTutorialArisan", p, true);
-			ui.UIPopupTutorialMiniGame1 = popup("UIPopupTutorialMiniGame1", p, false);
-			ui.UIPopupTutorialMiniGame2 = popup("UIPopupTutorialMiniGame2", p, false);
-			ui.UIPopupPermission = popup("UIPopupPermission", p, false);
-			ui.UIPopupStats = popup("UIPopupStats", p, true);
-			ui.UIPopupPaketRamadan = popup("UIPopupPaketRamadan", p, true);
-			ui.UIPopupTipsControl = popup("UIPopupTipsControl", p, true);
-			text("txt_ver", ui.UIPopupCredits = popup("UIPopupCredits", p, true));
-			go("txt_desOnline", go("Atas", ui.UIPopupIAP = popup("UIPopupIAP", p, true)));
+			ui.UIPopupTutorialArisan = popup("UIPopupTutorialArisan", p, true, "Shake 20 times in 10 seconds to win the arisan!");
+			ui.UIPopupTutorialMiniGame1 = popup("UIPopupTutorialMiniGame1", p, false, "Mini game 1: tap as fast as you can!");
+			ui.UIPopupTutorialMiniGame2 = popup("UIPopupTutorialMiniGame2", p, false, "Mini game 2: shake as fast as you can!");
+			ui.UIPopupPermission = popup("UIPopupPermission", p, false, "Allow access to your phone's storage?");
+			ui.UIPopupStats = popup("UIPopupStats", p, true, "Stats");
+			ui.UIPopupPaketRamadan = popup("UIPopupPaketRamadan", p, true, "Ramadan package");
+			ui.UIPopupTipsControl = popup("UIPopupTipsControl", p, true, "Tip: tap, swipe or shake to busk!");
+			text("txt_ver", ui.UIPopupCredits = popup("UIPopupCredits", p, true, "Credits"));
+			go("txt_desOnline", go("Atas", ui.UIPopupIAP = popup("UIPopupIAP", p, true, "Shop")));
 			text("txt_content", go("BGContent", ui.UIPopupYesBig = popup("UIPopupYesBig", p, true)));
 
-			GameObject quit = ui.UIPopupQuit = popup("UIPopupQuit", p, false);
+			GameObject quit = ui.UIPopupQuit = popup("UIPopupQuit", p, false, "Quit the game?");
 			quit.transform.FindChild("btn_ok").GetComponent<Button>().onClick.AddPersistentListener(ui, "quitGame");
 
 			GameObject input = ui.UIPopupInput = popup("UIPopupInput", p, false);
@@ -43,15 +43,15 @@ namespace UnityEngine {
 
 			foreach (GameObject kendang in new[] { ui.UIPopupHasilKendang = popup("UIPopupHasilKendang", p, true), ui.UIPopupHasilKendangNoAds = popup("UIPopupHasilKendangNoAds", p, true) })
 				text("txt_content_prize", kendang);
-			GameObject kendangAd = popup("UIPopupKendangIklan", p, false);
+			GameObject kendangAd = popup("UIPopupKendangIklan", p, false, "Watch an ad to call the drummer for two minutes?");
 			kendangAd.transform.FindChild("btn_ok").GetComponent<Button>().onClick.AddPersistentListener(add<KendangPopupScript>(kendangAd), "ShowRewardedAd");
 			ui.btnIconKendang.AddComponent<Button>().onClick.AddPersistentListener(kendangAd, "SetActive", true);
 
-			GameObject language = ui.UIPopupLanguage = popup("UIPopupLanguage", p, true);
+			GameObject language = ui.UIPopupLanguage = popup("UIPopupLanguage", p, true, "Language");
 			button("btn_indonesia", language, ui, "changeLanguage", "indonesia");
 			button("btn_english", language, ui, "changeLanguage", "english");
 
-			GameObject kupon = popup("UIPopupKupon", p, false);
+			GameObject kupon = popup("UIPopupKupon", p, false, "Coupon");
 			KuponChecker checker = add<KuponChecker>(kupon);
 			InputField code = add<InputField>(go("InputField", kupon));
 			code.textComponent = text("Text", code.gameObject);
@@ -76,7 +76,7 @@ namespace UnityEngine {
 			arisanScript.bgEfek = go("BGEfek", arisan, false);
 
 			// daily rewards: 31 days, a special prize on days 7, 14, 21 and 28
-			GameObject daily = ui.UIPopupDailyReward = popup("UIPopupDailyReward", p, true);
+			GameObject daily = ui.UIPopupDailyReward = popup("UIPopupDailyReward", p, true, "Daily rewards");
 			PopupDailyReward dailyScript = add<PopupDailyReward>(daily);
 			button("btn_claim", daily);
 			dailyScript.contentGO = go("Content", daily).transform;
@@ -95,7 +95,7 @@ namespace UnityEngine {
 			dailyScript.popupPrize = prizePopup("UIPopupPrizeDaily", p);
 
 			// the wheel of fortune: 8 tokens, 45 degrees apart
-			GameObject wheel = ui.UIWheelOfFortune = popup("UIWheelOfFortune", p, true);
+			GameObject wheel = ui.UIWheelOfFortune = popup("UIWheelOfFortune", p, true, "Wheel of fortune");
 			WheelOfFortuneManager wheelScript = add<WheelOfFortuneManager>(wheel);
 			wheelScript.rotatingWheel = go("Wheel", wheel);
 			for (int i = 0; i < 8; i++) {
@@ -115,11 +115,11 @@ namespace UnityEngine {
 			wheelScript.popupPrize = prizePopup("UIPopupPrizeWheel", p);
 
 			// selection popups
-			GameObject chars = ui.UIPopupCharacterSelect = popup("UIPopupCharacterSelect", p, true);
+			GameObject chars = ui.UIPopupCharacterSelect = popup("UIPopupCharacterSelect", p, true, "Singers");
 			add<PopupSelectionScript>(chars);
 			for (int i = 0; i < 5; i++) add<UIContentCharacter>(selectionRow("Character" + i, chars)).myID = i;
 			ui.UIContentCharacterRamadan = chars.transform.GetChild(chars.transform.childCount - 1).gameObject;
-			GameObject stages = ui.UIPopupStageSelect = popup("UIPopupStageSelect", p, true);
+			GameObject stages = ui.UIPopupStageSelect = popup("UIPopupStageSelect", p, true, "Stages");
 			add<PopupSelectionScript>(stages);
 			for (int i = 0; i < 4; i++) add<UIContentStage>(selectionRow("Stage" + i, stages)).myID = i;
 
@@ -134,9 +134,9 @@ namespace UnityEngine {
 		}
 
 		// a popup: its text, its OK button (which closes it when asked) and its close button
-		static GameObject popup(string name, GameObject parent, bool okCloses) {
+		static GameObject popup(string name, GameObject parent, bool okCloses, string caption = "") {
 			GameObject g = go(name, parent, false);
-			text("txt_content", g);
+			text("txt_content", g, caption);
 			Button ok = button("btn_ok", g);
 			if (okCloses) ok.onClick.AddPersistentListener(g, "SetActive", false);
 			button("btn_close", g, g, "SetActive", false);
