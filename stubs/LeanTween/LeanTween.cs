@@ -27,15 +27,14 @@ public class LTDescr {
 	internal bool started;
 	internal bool paused;
 	internal bool removed;
-	internal LeanTweenType ease = LeanTweenType.linear;
 	internal Action onComplete;
 	internal bool pingPong;
 	internal int legs = 1;
 	internal int legsDone;
 	internal bool reversed;
 
+	// Tweens stay linear: only where they end matters here.
 	public LTDescr setEase(LeanTweenType easeType) {
-		ease = easeType;
 		return this;
 	}
 
@@ -117,17 +116,10 @@ public static class LeanTween {
 		return d;
 	}
 
-	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) {
-		LTDescr d = Add(LTDescr.Kind.Scale, gameObject, time);
-		d.to = to;
-		return d;
-	}
-
-	public static LTDescr move(GameObject gameObject, Vector3 to, float time) {
-		LTDescr d = Add(LTDescr.Kind.Move, gameObject, time);
-		d.to = to;
-		return d;
-	}
+	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { return Tween(LTDescr.Kind.Scale, gameObject, to, time); }
+	public static LTDescr move(GameObject gameObject, Vector3 to, float time) { return Tween(LTDescr.Kind.Move, gameObject, to, time); }
+	public static LTDescr rotate(GameObject gameObject, Vector3 to, float time) { return Tween(LTDescr.Kind.Rotate, gameObject, to, time); }
+	public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time) { return Tween(LTDescr.Kind.RotateLocal, gameObject, to, time); }
 
 	public static LTDescr move(GameObject gameObject, Vector3[] to, float time) {
 		LTDescr d = Add(LTDescr.Kind.Move, gameObject, time);
@@ -135,14 +127,8 @@ public static class LeanTween {
 		return d;
 	}
 
-	public static LTDescr rotate(GameObject gameObject, Vector3 to, float time) {
-		LTDescr d = Add(LTDescr.Kind.Rotate, gameObject, time);
-		d.to = to;
-		return d;
-	}
-
-	public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time) {
-		LTDescr d = Add(LTDescr.Kind.RotateLocal, gameObject, time);
+	static LTDescr Tween(LTDescr.Kind kind, GameObject gameObject, Vector3 to, float time) {
+		LTDescr d = Add(kind, gameObject, time);
 		d.to = to;
 		return d;
 	}

@@ -76,11 +76,11 @@ namespace UnityEngine {
 			text("txt_content", ui.UIPopupFeverMode = go("UIPopupFeverMode", mainUI, false), "FEVER!");
 			go("BGTab", mainUI);
 
-			ui.tabCharBtn = tab("btn_tabChar", mainUI, ui);
-			ui.tabBusBtn = tab("btn_tabBus", mainUI, ui);
-			ui.tabRouteBtn = tab("btn_tabRoute", mainUI, ui);
-			ui.tabIAPBtn = tab("btn_tabIAP", mainUI, ui);
-			ui.tabMissionBtn = tab("btn_tabMission", mainUI, ui);
+			ui.tabCharBtn = tab("btn_tabChar", mainUI);
+			ui.tabBusBtn = tab("btn_tabBus", mainUI);
+			ui.tabRouteBtn = tab("btn_tabRoute", mainUI);
+			ui.tabIAPBtn = tab("btn_tabIAP", mainUI);
+			ui.tabMissionBtn = tab("btn_tabMission", mainUI);
 			ui.btnLeftPanel = go("btn_leftPanel", mainUI);
 			ui.btnCheat = go("btn_cheat", mainUI, false);
 			ui.btnIconKendang = go("btn_iconKendang", mainUI);
@@ -260,7 +260,7 @@ namespace UnityEngine {
 			return g;
 		}
 
-		static GameObject tab(string name, GameObject mainUI, UIManager ui) { return withNew(button(name, mainUI).gameObject); }
+		static GameObject tab(string name, GameObject mainUI) { return withNew(button(name, mainUI).gameObject); }
 
 		// a tab brings its panel to the end of the upgrade panel's children and shows it
 		static void wireTab(GameObject tabButton, GameObject panel, UIManager ui) {

@@ -93,8 +93,6 @@ namespace UnityEngine {
 			call(mb, want ? "OnEnable" : "OnDisable");
 		}
 
-		internal static void reparented(GameObject go) { sync(go); }
-
 		internal static void call(MonoBehaviour mb, string method) {
 			MethodInfo m = find(mb.GetType(), method);
 			if (m == null) return;
@@ -249,8 +247,10 @@ namespace UnityEngine {
 				foreach (MonoBehaviour mb in behaviours())
 					if (mb.live && !mb.started && !mb.destroyed) { mb.started = true; started = true; call(mb, "Start"); }
 			}
-			each("FixedUpdate");
-			each("Update");
+			// what is switched on or made after this point has not started, so it waits for the next frame
+			MonoBehaviour[] all = behaviours().ToArray();
+			each(all, "FixedUpdate");
+			each(all, "Update");
 			foreach (Coroutine co in coroutines.ToArray()) {
 				if (co.done || !co.owner.alive || !co.owner.go.activeInHierarchy) { co.done = true; coroutines.Remove(co); continue; }
 				if (ready(co)) { step(co); if (co.done) coroutines.Remove(co); }
@@ -261,7 +261,7 @@ namespace UnityEngine {
 					later.Remove(a);
 					try { a.Key(); } catch (Exception e) { Debug.LogError(e.ToString()); }
 				}
-			each("OnGUI");
+			each(all, "OnGUI");
 			foreach (var d in destroying.ToArray())
 				if (d.Value <= Time.time + 1e-5f) { destroying.Remove(d); destroyNow(d.Key); }
 			if (pendingLoad != null) {
@@ -280,8 +280,8 @@ namespace UnityEngine {
 						if (c is MonoBehaviour mb) yield return mb;
 		}
 
-		static void each(string method) {
-			foreach (MonoBehaviour mb in behaviours())
+		static void each(MonoBehaviour[] all, string method) {
+			foreach (MonoBehaviour mb in all)
 				if (mb.live && mb.started && !mb.destroyed) call(mb, method);
 		}
 

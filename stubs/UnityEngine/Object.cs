@@ -178,7 +178,7 @@ namespace UnityEngine {
 			position = pos;
 			localScl = p == null ? scale : divide(scale, p.lossyScale);
 			eulerAngles = euler;
-			Engine.reparented(go);
+			Engine.sync(go);
 		}
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
