@@ -851,11 +851,10 @@ public class MainScript : MonoBehaviour {
 			Debug.Log ("jam event server= " + w.text);
 			int jamServer = Convert.ToInt32(w.text);
 			// The server hour is treated as UTC+7. For another zone it is shifted to local time,
-			// with the offset cut to whole hours. For example, server 18 at UTC+0 gives 18 - 7 + 0
-			// = 11. The result is not wrapped into 0–23, so a value such as -2 or 25 never falls
-			// inside the event window.
+			// with the offset cut to whole hours and the result wrapped into 0–23. For example,
+			// server 0 at UTC+0 gives 0 - 7 + 0 = -7, that is 17.
 			int GMT = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours;
-			int jamGlobal = (jamServer - 7) + GMT;
+			int jamGlobal = ((jamServer - 7) + GMT + 24) % 24;
 			print ("my GMT= "+ GMT);
 			int jamValid = jamServer;
 			if (GMT != 7) {

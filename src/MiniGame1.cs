@@ -32,9 +32,9 @@ public class MiniGame1 : MonoBehaviour {
 		timeLeft -= Time.deltaTime;
 		if (timeLeft <= 0f) {
 			counter.countShake = false;
+			restartCountdown ();
 			miniGameManager.exitMiniGameMode ();
 			miniGameManager.mainScript.addGold (likes * miniGameManager.mainScript.Database.getGoldRata2Penumpang ());
-			restartCountdown ();
 		}
 	}
 

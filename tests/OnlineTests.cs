@@ -64,10 +64,10 @@ public class OnlineTests : GameTest {
 
 	[Fact]
 	public void TheServersHoursAndDatesSwitchTheLuckyCatEventAndTheRamadanPackage() {
-		Environment.SetEnvironmentVariable("TZ", "Asia/Jakarta");
+		Environment.SetEnvironmentVariable("TZ", "UTC");
 		TimeZoneInfo.ClearCachedData();
 		try {
-			GameServer.utcNow = () => new DateTime(2017, 6, 10, 10, 30, 0);
+			GameServer.utcNow = () => new DateTime(2017, 6, 10, 17, 30, 0);
 			StartReturningPlayer();
 			MainScript main = Find<MainScript>();
 			Assert.True(main.kucingKeberuntunganEvent.activeSelf);
@@ -76,6 +76,8 @@ public class OnlineTests : GameTest {
 			Assert.True(main.theUI.UIPopupPaketRamadan.activeSelf);
 			EngineHost.Quit();
 
+			Environment.SetEnvironmentVariable("TZ", "Asia/Jakarta");
+			TimeZoneInfo.ClearCachedData();
 			GameServer.utcNow = () => new DateTime(2026, 12, 14, 3, 0, 0);
 			Start();
 			main = Find<MainScript>();

@@ -242,7 +242,8 @@ public class TimedRewardTests : GameTest {
 		Assert.False(miniGames.miniGame1GO.activeSelf);
 		Assert.Equal(gold + 12 * main.Database.getGoldRata2Penumpang(), main.Database.gold);
 		Assert.Equal(main.Database.penumpangMax, main.arrayPenonton.Count);
-		Assert.InRange(miniGames.timerMiniGame1, 3598, 3600);
+		Assert.False(EngineHost.Click("Canvas/MainUI/btn_miniGame1"));
+		Assert.Equal("00:59:59", Text("Canvas/MainUI/btn_miniGame1/txt_time"));
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}
 
