@@ -37,7 +37,6 @@ static class Program {
 			case "swipe": EngineHost.Swipe(rest == null ? 2 : int.Parse(rest)); return true;
 			case "escape": EngineHost.PressKey(KeyCode.Escape); return true;
 			case "click": return EngineHost.Click(rest) && step();
-			case "call": return EngineHost.Call(w[1], w.Length > 2 ? w[2] : null) && step();
 			case "type": return w.Length > 2 && EngineHost.Type(w[1], w[2]);
 			case "texts": foreach (string t in EngineHost.VisibleTexts()) Console.WriteLine("  " + t); return true;
 			case "scene": Console.WriteLine("  " + EngineHost.SceneName); return true;

@@ -172,12 +172,14 @@ public class BuskingTests : GameTest {
 	}
 
 	[Fact]
-	public void TipsShowAfterThreeIdleMinutes() {
+	public void TipsShowAfterThreeIdleMinutesAndATapClosesThem() {
 		StartReturningPlayer();
 		EngineHost.Tap(centre);
 		EngineHost.RunSeconds(178f);
 		Assert.False(Shown("Canvas/PopupUI/UIPopupTipsControl"));
 		EngineHost.RunSeconds(3f);
 		Assert.True(Shown("Canvas/PopupUI/UIPopupTipsControl"));
+		EngineHost.Tap(centre);
+		Assert.False(Shown("Canvas/PopupUI/UIPopupTipsControl"));
 	}
 }

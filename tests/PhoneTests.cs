@@ -89,6 +89,7 @@ public class PhoneTests : GameTest {
 			EngineHost.RunSeconds(1.2f);
 			string shot = Directory.GetFiles(pictures).Single(f => !before.Contains(f));
 			Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(shot).Take(4));
+			Assert.Contains("File exist : True", LogSince(log));
 			Assert.Contains(LogSince(log), l => l.EndsWith("currentActivity.startActivity(android.content.Intent)"));
 			Assert.Equal(gold + bonus, main.Database.gold);
 			Assert.Equal("Thanks for sharing! Bonus " + main.Database.formatNumber(bonus), Text("Canvas/PopupUI/UIPopupYes/txt_content"));
@@ -154,35 +155,16 @@ public class PhoneTests : GameTest {
 		Assert.Equal(new[] { "OpenURL: https://example.org/news", "OpenURL: https://www.facebook.com/examplefanpage/" }, LogSince(log).Where(l => l.StartsWith("OpenURL")));
 	}
 
-	static GameObject blank(string name) { return new GameObject(name); }
-
 	[Fact]
-	public void RotateSpinsAHundredDegreesASecond() {
+	public void TheWorldsFanTurnsItsRoadScrollsAndItsCommentsAreSplitIntoLines() {
 		StartReturningPlayer();
-		GameObject g = blank("Spinner");
-		g.AddComponent<Rotate>();
+		GameObject fan = EngineHost.Find("MainScript/Fan");
+		float angle = fan.transform.eulerAngles.y;
 		EngineHost.RunSeconds(1f);
-		Assert.Equal(100f, g.transform.eulerAngles.y, 1);
-	}
-
-	[Fact]
-	public void MoveTextureOffsetScrollsItsTexture() {
-		StartReturningPlayer();
-		GameObject g = blank("Road");
-		MeshRenderer r = g.AddComponent<MeshRenderer>();
-		g.AddComponent<MoveTextureOffset>();
-		EngineHost.RunFrames(1);
-		Assert.Equal(Time.time * 0.02f, r.material.mainTextureOffset.y, 5);
-		Assert.True(r.material.mainTextureOffset.y > 0);
-	}
-
-	[Fact]
-	public void TextImporterSplitsItsTextIntoLines() {
-		StartReturningPlayer();
-		TextImporter importer = blank("Importer").AddComponent<TextImporter>();
-		importer.inputTextFile = new TextAsset("satu\ndua\ntiga");
-		EngineHost.RunFrames(1);
-		Assert.Equal(new[] { "satu", "dua", "tiga" }, importer.outputParsedData);
+		Assert.Equal(angle + 100f, fan.transform.eulerAngles.y, 1);
+		Vector2 offset = EngineHost.Find("MainScript/Road").GetComponent<MeshRenderer>().material.mainTextureOffset;
+		Assert.Equal(Time.time * 0.02f, offset.y, 5);
+		Assert.Equal(Find<MainScript>().arrayKomentarID.text.Split('\n'), Find<TextImporter>().outputParsedData);
 	}
 
 	public class Score { public string name; public int gold; }
@@ -199,7 +181,7 @@ public class PhoneTests : GameTest {
 	[Fact]
 	public void MultipleImageSwitchesSprites() {
 		StartReturningPlayer();
-		GameObject g = blank("Icon");
+		GameObject g = new GameObject("Icon");
 		MultipleImage m = g.AddComponent<MultipleImage>();
 		m.targetImage = g.AddComponent<Image>();
 		m.spriteImages.Add(new Sprite("coin"));
@@ -207,33 +189,6 @@ public class PhoneTests : GameTest {
 		m.setImageID(1);
 		Assert.Equal("star", m.targetImage.sprite.name);
 		Assert.Throws<ArgumentOutOfRangeException>(() => m.setImageID(2));
-	}
-
-	[Fact]
-	public void ClickToSetUnactiveClosesItsPanelOnATapOrEscape() {
-		StartReturningPlayer();
-		GameObject tap = blank("Panel");
-		tap.AddComponent<ClickToSetUnactive>();
-		EngineHost.RunFrames(1);
-		EngineHost.Tap(new Vector2(10, 10));
-		Assert.False(tap.activeSelf);
-		GameObject escape = blank("Panel2");
-		escape.AddComponent<ClickToSetUnactive>();
-		EngineHost.RunFrames(1);
-		EngineHost.PressKey(KeyCode.Escape);
-		Assert.False(escape.activeSelf);
-	}
-
-	[Fact]
-	public void SupirScriptTutorialStartsTheDriversOpeningAnimation() {
-		StartReturningPlayer();
-		GameObject driver = blank("Driver");
-		GameObject model = blank("Model");
-		Animator animator = model.AddComponent<Animator>();
-		model.transform.SetParent(driver.transform);
-		driver.AddComponent<SupirScriptTutorial>();
-		EngineHost.RunFrames(1);
-		Assert.Equal("Opening", animator.GetCurrentAnimatorClipInfo(0)[0].clip.name);
 	}
 
 	[Fact]
@@ -249,31 +204,5 @@ public class PhoneTests : GameTest {
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.RunSeconds(0.7f);
 		Assert.Equal(camera.posDefault, camera.transform.position);
-	}
-
-	[Fact]
-	public void LocalizeComponentsFollowTheSavedLanguage() {
-		StartReturningPlayer();
-		GameObject g = blank("Sign");
-		g.SetActive(false);
-		LocalizeImage image = g.AddComponent<LocalizeImage>();
-		image.targetImage = g.AddComponent<Image>();
-		image.localizedImages.AddRange(new[] { new Sprite("signID"), new Sprite("signEN") });
-		LocalizeTexture texture = g.AddComponent<LocalizeTexture>();
-		MeshRenderer r = g.AddComponent<MeshRenderer>();
-		texture.localizedTextures.AddRange(new[] { new Texture("texID"), new Texture("texEN") });
-		LocalizeURL url = g.AddComponent<LocalizeURL>();
-		url.localizedURLList.AddRange(new[] { "https://example.org/id", "https://example.org/en" });
-		g.SetActive(true);
-		Assert.Equal("signEN", image.targetImage.sprite.name);
-		Assert.Equal("texEN", r.material.mainTexture.name);
-		Assert.Equal("https://example.org/en", url.localizedURL);
-
-		Find<UIManager>().changeLanguage("indonesia");
-		Assert.Equal("texID", r.material.mainTexture.name);
-		g.SetActive(false);
-		g.SetActive(true);
-		Assert.Equal("signID", image.targetImage.sprite.name);
-		Assert.Equal("https://example.org/id", url.localizedURL);
 	}
 }

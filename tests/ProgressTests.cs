@@ -148,6 +148,9 @@ public class ProgressTests : GameTest {
 		Press("Canvas/MainUI/btn_tabRoute");
 		EngineHost.RunSeconds(0.2f);
 		Press(buy(row(Find<UIManager>().panelUIRouteUpgrade, 1)));
+		Press("Canvas/MainUI/btn_tabRoute");
+		EngineHost.RunSeconds(0.2f);
+		Press(buy(row(Find<UIManager>().panelUIRouteUpgrade, 0)));
 		main.mainCharArray[3].GetComponent<CharacterScript>().isUnlocked = true;
 		main.Database.saveDataIAP();
 		int mission = Find<MissionManager>().currentActiveMissionToken.ID;
@@ -164,6 +167,16 @@ public class ProgressTests : GameTest {
 		Assert.Equal(mission, Find<MissionManager>().currentActiveMissionToken.ID);
 		Assert.True(main.mainCharArray[3].GetComponent<CharacterScript>().isUnlocked);
 		Assert.InRange(Find<MiniGameManager>().timerMiniGame1, 3590, 3599);
+
+		// an upgrade step goes on from where it was
+		Press("Canvas/MainUI/btn_tabRoute");
+		EngineHost.RunSeconds(0.2f);
+		GameObject terminal = row(Find<UIManager>().panelUIRouteUpgrade, 0);
+		Assert.Equal("(2/5)", terminal.transform.FindChild("txt_lvl").GetComponent<Text>().text);
+		int fare = main.Database.getGoldTotalTarif();
+		Press(buy(terminal));
+		Assert.Equal("(3/5)", terminal.transform.FindChild("txt_lvl").GetComponent<Text>().text);
+		Assert.True(main.Database.getGoldTotalTarif() > fare);
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}
 
@@ -231,19 +244,29 @@ public class ProgressTests : GameTest {
 	public void ChangingTheLanguageSwitchesTextsAndLocalizedParts() {
 		StartReturningPlayer();
 		MissionManager missions = Find<MissionManager>();
-		GameObject flags = new GameObject("Flags");
-		new GameObject("id").transform.SetParent(flags.transform);
-		new GameObject("en").transform.SetParent(flags.transform);
-		flags.AddComponent<LocalizeGOChild>();
-		Assert.True(flags.transform.GetChild(1).gameObject.activeSelf);
+		GameObject sign = EngineHost.Find("MainScript/Sign");
+		GameObject logo = EngineHost.Find("Canvas/MainUI/img_logo");
+		MeshRenderer poster = EngineHost.Find("MainScript/Poster").GetComponent<MeshRenderer>();
+		Assert.True(sign.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal("logoEN", logo.GetComponent<Image>().sprite.name);
+		Assert.Equal("posterEN", poster.material.mainTexture.name);
+		Assert.Equal("https://example.org/en", Find<LocalizeURL>().localizedURL);
 
-		Find<UIManager>().changeLanguage("indonesia");
+		Press("Canvas/MainUI/btn_options");
+		Press("Canvas/PopupUI/UIPopupOption/btn_language");
+		Press("Canvas/PopupUI/UIPopupLanguage/btn_indonesia");
 		Assert.Equal(0, PlayerPrefs.GetInt("NgamNonLangID"));
 		Assert.Equal(LocalizationEditor.LEManager.GetLocString(missions.currentActiveMissionToken.NamaLocalizedID), Text("Canvas/UpgradeUI/PanelMission/MissionContent/txt_name"));
 		Assert.Equal("Les Vocal", Find<MainScript>().Database.arrayGOUpgChar[0].GetComponent<UpgradeGOManager>().nama);
-		Assert.True(flags.transform.GetChild(0).gameObject.activeSelf);
-		Assert.False(flags.transform.GetChild(1).gameObject.activeSelf);
+		Assert.True(sign.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(sign.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal("posterID", poster.material.mainTexture.name);
 		Assert.Contains(Find<MainScript>().arrayKomentarPenonton, c => c == "Kereeen, dari server!");
+		// the logo and the link follow when they are shown again
+		Find<UIManager>().MainUI.SetActive(false);
+		Find<UIManager>().MainUI.SetActive(true);
+		Assert.Equal("logoID", logo.GetComponent<Image>().sprite.name);
+		Assert.Equal("https://example.org/id", Find<LocalizeURL>().localizedURL);
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@ public class StartTests : GameTest {
 		Start();
 		Assert.Equal("scn_opening", EngineHost.SceneName);
 		Assert.True(Shown("Canvas/PopupLanguageAwal"));
+		Assert.Equal("Opening", EngineHost.Find("PakSupir/Model").GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name);
 
 		Assert.True(EngineHost.Click("Canvas/PopupLanguageAwal/btn_english"));
 		EngineHost.RunFrames(2);

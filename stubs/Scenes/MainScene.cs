@@ -47,6 +47,17 @@ namespace UnityEngine {
 			add<BoxCollider>(main.boxArisan);
 			main.kucingKeberuntungan = go("KucingKeberuntungan", mainGO, false);
 			main.kucingKeberuntunganEvent = go("KucingKeberuntunganEvent", mainGO, false);
+			// the road that scrolls past the bus, a fan, a sign and a poster in the player's language
+			add<MoveTextureOffset>(add<MeshRenderer>(go("Road", mainGO)).gameObject);
+			add<Rotate>(go("Fan", mainGO));
+			GameObject sign = go("Sign", mainGO);
+			go("id", sign);
+			go("en", sign);
+			add<LocalizeGOChild>(sign);
+			GameObject poster = go("Poster", mainGO);
+			add<MeshRenderer>(poster);
+			add<LocalizeTexture>(poster).localizedTextures.AddRange(new[] { new Texture("posterID"), new Texture("posterEN") });
+			add<TextImporter>(go("TextImporter", mainGO)).inputTextFile = main.arrayKomentarID;
 
 			// ---- camera, sound, shakes, music ----
 			GameObject cameraGO = at(go("Main Camera"), 0f, 2f, -10f);
@@ -75,6 +86,10 @@ namespace UnityEngine {
 			text("txt_content", ui.UIPopupMasKendangAktif = go("UIPopupMasKendangAktif", mainUI, false), "The drummer is playing!");
 			text("txt_content", ui.UIPopupFeverMode = go("UIPopupFeverMode", mainUI, false), "FEVER!");
 			go("BGTab", mainUI);
+			LocalizeImage logo = add<LocalizeImage>(go("img_logo", mainUI));
+			logo.targetImage = add<Image>(logo.gameObject);
+			logo.localizedImages.AddRange(new[] { new Sprite("logoID"), new Sprite("logoEN") });
+			add<LocalizeURL>(go("LinkFanpage", mainUI)).localizedURLList.AddRange(new[] { "https://example.org/id", "https://example.org/en" });
 
 			ui.tabCharBtn = tab("btn_tabChar", mainUI);
 			ui.tabBusBtn = tab("btn_tabBus", mainUI);
@@ -91,9 +106,11 @@ namespace UnityEngine {
 			ui.btnCapture = ui.MainUICaptureButton = withNew(button("btn_capture", mainUI, ui, "requestPermissionBeforeCapture").gameObject);
 			ui.btnOptions = button("btn_options", mainUI, ui, "showPopupOption").gameObject;
 			ui.btnExternalMusic = withNew(button("ButtonExtBGM", mainUI, ui, "togglePopupUIPlaylistMusic").gameObject, true);
+			button("btn_shop", mainUI, ui, "showPopupIAP");
 
 			GameObject panelCapture = ui.panelButtonCapture = go("PanelCapture", canvas, false);
 			button("btn_capture", panelCapture, ui, "clickCapture");
+			button("btn_name", panelCapture, ui, "showPopupInput");
 			ui.UINotif = text("txt_notif", canvas, "", false);
 			ui.UITimerMain = text("txt_timerKendang", canvas, "", false);
 			ui.blackScreen = go("BlackScreen", canvas);
@@ -270,7 +287,9 @@ namespace UnityEngine {
 		}
 
 		static GameObject miniGameTrigger(string name, GameObject parent, MiniGameManager miniGames, int id) {
-			GameObject g = button(name, parent, miniGames, "showConfirmBeforMinigame", id).gameObject;
+			Button b = button(name, parent, miniGames, "showConfirmBeforMinigame", id);
+			b.enabled = false;
+			GameObject g = b.gameObject;
 			GameObject icon = go("icon", g);
 			add<Animator>(icon);
 			multipleImage(icon);

@@ -46,6 +46,9 @@ namespace UnityEngine {
 			button("btn_indonesia", popup, language, "changeLanguage", "indonesia", "Bahasa Indonesia");
 			button("btn_english", popup, language, "changeLanguage", "english", "English");
 			button("btn_start", opening.gameObject, opening, "finishOpening", null, "Start");
+			GameObject driver = go("PakSupir");
+			add<Animator>(go("Model", driver));
+			add<SupirScriptTutorial>(driver);
 		}
 
 		// ---- building blocks ----

@@ -29,7 +29,7 @@ namespace UnityEngine {
 			ui.UIPopupPermission = popup("UIPopupPermission", p, false, "Allow access to your phone's storage?");
 			ui.UIPopupStats = popup("UIPopupStats", p, true, "Stats");
 			ui.UIPopupPaketRamadan = popup("UIPopupPaketRamadan", p, true, "Ramadan package");
-			ui.UIPopupTipsControl = popup("UIPopupTipsControl", p, true, "Tip: tap, swipe or shake to busk!");
+			add<ClickToSetUnactive>(ui.UIPopupTipsControl = popup("UIPopupTipsControl", p, true, "Tip: tap, swipe or shake to busk!"));
 			text("txt_ver", ui.UIPopupCredits = popup("UIPopupCredits", p, true, "Credits"));
 			go("txt_desOnline", go("Atas", ui.UIPopupIAP = popup("UIPopupIAP", p, true, "Shop")));
 			text("txt_content", go("BGContent", ui.UIPopupYesBig = popup("UIPopupYesBig", p, true)));

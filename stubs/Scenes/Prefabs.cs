@@ -59,7 +59,7 @@ namespace UnityEngine {
 			u.priceDivider = 0.5f;
 			u.levelBase = levelBase;
 			u.levelMax = levelMax;
-			u.sublevelMaxDefault = 5;
+			u.sublevelMax = u.sublevelMaxDefault = 5;
 			u.unlockLevelWithStars = withStars;
 			if (tab == 3) {
 				u.reqToUnlockFromPreviousUpdate = id == 0 ? 0 : 1;

@@ -1,6 +1,5 @@
 // The host's part of the engine stand-in (Unity itself has no such calls): start the game at its
-// first scene, run frames, give input, click buttons and call the methods that scenes wire to
-// buttons, read the screen back, and quit. Used by example/ and tests/.
+// first scene, run frames, give input, click buttons, read the screen back, and quit. Used by example/ and tests/.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,23 +75,6 @@ namespace UnityEngine {
 			Button b = g == null ? null : g.GetComponent<Button>();
 			if (b == null || !b.isActiveAndEnabled || !b.interactable) return false;
 			try { b.onClick.Invoke(); } catch (Exception e) { Debug.LogError((e is TargetInvocationException t ? t.InnerException : e).ToString()); }
-			return true;
-		}
-
-		// a public method of a scene component, as a button's persistent listener calls it
-		public static bool Call(string typeAndMethod, string argument = null) {
-			int dot = typeAndMethod.LastIndexOf('.');
-			string type = typeAndMethod.Substring(0, dot), method = typeAndMethod.Substring(dot + 1);
-			Component target = Objects.SelectMany(g => g.components).Where(c => c.GetType().Name == type)
-				.OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
-			MethodInfo m = target == null ? null : target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
-			if (m == null) return false;
-			object[] args = new object[0];
-			if (argument != null) {
-				Type p = m.GetParameters()[0].ParameterType;
-				args = new[] { p == typeof(GameObject) ? Find(argument) : Convert.ChangeType(argument, p, System.Globalization.CultureInfo.InvariantCulture) };
-			}
-			try { m.Invoke(target, args); } catch (TargetInvocationException e) { Debug.LogError(e.InnerException.ToString()); }
 			return true;
 		}
 

@@ -1,8 +1,8 @@
 // Stand-in for the services Unity hands on to: Social (to the active platform, Google Play Games
 // once activated), Unity Ads (an ad is ready and plays to the end, on a later frame), Unity IAP's
 // codeless button (the billing stand-in answers unpaid; only a test's own call may make it answer
-// paid) and the Android bridge (there is no phone: calls are logged and answer nothing; an
-// accessor called without arguments, such as currentActivity or getPackageManager, answers an
+// paid) and the Android bridge (there is no phone: calls are logged and answer nothing, except
+// exists of a java.io.File, answered from the disk; an accessor called without arguments, such as currentActivity or getPackageManager, answers an
 // empty reference, so chains of such calls go on).
 using System;
 using UnityEngine.Events;
@@ -36,7 +36,8 @@ namespace UnityEngine {
 
 	public class AndroidJavaObject {
 		readonly string className;
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("Android: new " + className + "(" + string.Join(", ", args) + ")"); }
+		readonly object[] constructorArgs;
+		public AndroidJavaObject(string className, params object[] args) { this.className = className; constructorArgs = args; Debug.Log("Android: new " + className + "(" + string.Join(", ", args) + ")"); }
 		AndroidJavaObject(string reference, bool empty) { className = reference; }
 		public void Call(string methodName, params object[] args) { answer<object>(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return answer<T>(methodName, args); }
@@ -45,6 +46,7 @@ namespace UnityEngine {
 
 		T answer<T>(string member, object[] args) {
 			Debug.Log("Android: " + className + "." + member + "(" + string.Join(", ", args) + ")");
+			if (className == "java.io.File" && member == "exists") return (T)(object)System.IO.File.Exists((string)constructorArgs[0]);
 			if (typeof(T) == typeof(AndroidJavaObject) && args.Length == 0) return (T)(object)new AndroidJavaObject(className + "." + member, true);
 			return default(T);
 		}
