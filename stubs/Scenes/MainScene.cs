@@ -287,9 +287,8 @@ namespace UnityEngine {
 		}
 
 		static GameObject miniGameTrigger(string name, GameObject parent, MiniGameManager miniGames, int id) {
-			Button b = button(name, parent, miniGames, "showConfirmBeforMinigame", id);
-			b.enabled = false;
-			GameObject g = b.gameObject;
+			GameObject g = button(name, parent, miniGames, "showConfirmBeforMinigame", id).gameObject;
+			g.GetComponent<Button>().enabled = false; // locked until MiniGameManager's first tick
 			GameObject icon = go("icon", g);
 			add<Animator>(icon);
 			multipleImage(icon);
