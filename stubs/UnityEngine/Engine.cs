@@ -67,9 +67,13 @@ namespace UnityEngine {
 		internal static void created(GameObject go) {
 			if (building != null) { building.Add(go); return; }
 			if (current == null) return;
-			go.scene = current;
-			current.objects.Add(go);
+			adopt(go);
 			sync(go);
+		}
+
+		// the object and its descendants become the current scene's
+		static void adopt(GameObject root) {
+			foreach (GameObject g in root.tree()) { g.scene = current; current.objects.Add(g); }
 		}
 
 		internal static void sync(GameObject go) {
@@ -129,7 +133,7 @@ namespace UnityEngine {
 			foreach (object copy in map.Values)
 				if (copy is Component c && !(c is Transform)) remap(c, map);
 			if (current != null) {
-				foreach (GameObject g in root.tree()) { g.scene = current; current.objects.Add(g); }
+				adopt(root);
 				sync(root);
 			}
 			return root;
@@ -320,8 +324,7 @@ namespace UnityEngine {
 				List<GameObject> built = building;
 				building = null;
 				foreach (GameObject root in built)
-					if (root.transform.parent == null && !root.isAsset)
-						foreach (GameObject g in root.tree()) { g.scene = current; current.objects.Add(g); }
+					if (root.transform.parent == null && !root.isAsset) adopt(root);
 				current.loaded = true;
 			}
 			Debug.Log("Loaded scene " + name);

@@ -1,5 +1,6 @@
 // The host's part of the engine stand-in (Unity itself has no such calls): start the game at its
-// first scene, run frames, give input, click buttons, read the screen back, and quit. Used by example/ and tests/.
+// first scene, run frames, give input, click buttons, read the screen back, and quit. Used by
+// example/ and tests/.
 using System;
 using System.Collections.Generic;
 using System.Linq;

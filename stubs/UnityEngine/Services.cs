@@ -2,8 +2,8 @@
 // once activated), Unity Ads (an ad is ready and plays to the end, on a later frame), Unity IAP's
 // codeless button (the billing stand-in answers unpaid; only a test's own call may make it answer
 // paid) and the Android bridge (there is no phone: calls are logged and answer nothing, except
-// exists of a java.io.File, answered from the disk; an accessor called without arguments, such as currentActivity or getPackageManager, answers an
-// empty reference, so chains of such calls go on).
+// exists of a java.io.File, answered from the disk; an accessor called without arguments, such as
+// currentActivity or getPackageManager, answers an empty reference, so chains of such calls go on).
 using System;
 using UnityEngine.Events;
 using UnityEngine.SocialPlatforms;
