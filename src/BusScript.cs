@@ -120,10 +120,10 @@ public class BusScript : MonoBehaviour {
 					}
 					if(yourMesh != null && yourMesh.materials.Length > 0){
 						List<Material> tempListMat2 = yourMesh.materials.ToList();
-						// Everything after the first material is dropped, which removes the white
-						// overlay and also any other extra slots the mesh had.
-						if(tempListMat2.Count > 1){
-							tempListMat2.RemoveRange(1, tempListMat2.Count-1);
+						// Only the white overlay, the last slot, is dropped (its copy keeps its
+						// name); a mesh's own extra slots stay.
+						if(tempListMat2.Count > 1 && tempListMat2[tempListMat2.Count-1].name.StartsWith(mainScript.whiteMaterial.name)){
+							tempListMat2.RemoveAt(tempListMat2.Count-1);
 						}
 						yourMesh.materials = tempListMat2.ToArray();
 					}
@@ -161,10 +161,10 @@ public class BusScript : MonoBehaviour {
 	/// <summary>
 	/// A null texture leaves the current texture in place, so unassigned inspector slots keep
 	/// whatever the model already shows. Only the first MeshRenderer found under the object is
-	/// changed.
+	/// changed; a part that is hidden, and so has no active renderer, is left as it is.
 	/// </summary>
 	void changeTexture(GameObject _what, Texture _texture){
-		if (_texture == null) {
+		if (_texture == null || _what.GetComponentInChildren<MeshRenderer> () == null) {
 			return;
 		}
 		_what.GetComponentInChildren<MeshRenderer> ().material.mainTexture = _texture;

@@ -656,11 +656,9 @@ public class CharacterScript : MonoBehaviour
             }
         }
 
-        // Picks a dance index in the range 0 to goyanganUnlocked - 1. Random.value can return 1.0,
-        // so FloorToInt can rarely give goyanganUnlocked itself. Example: with goyanganUnlocked =
-        // 3, values 0.0 to 0.33 give 0, 0.34 to 0.66 give 1, and 1.0 gives 3. When
-        // goyanganUnlocked is 0, the result is always 0.
-        danceStep = Mathf.FloorToInt(Random.value * goyanganUnlocked);
+        // Picks a dance index in the range 0 to goyanganUnlocked - 1. When goyanganUnlocked is 0,
+        // the result is always 0.
+        danceStep = Random.Range(0, goyanganUnlocked);
 
         // Clears justUpgraded on every upgrade entry once the visuals have been rebuilt. Any code
         // that reads justUpgraded must run before this refresh.
@@ -725,7 +723,7 @@ public class CharacterScript : MonoBehaviour
     /// </summary>
     public void randomizeDanceMove()
     {
-        danceStep = Mathf.FloorToInt(Random.value * goyanganUnlocked);
+        danceStep = Random.Range(0, goyanganUnlocked);
     }
 
     public void idleFunction()

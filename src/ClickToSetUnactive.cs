@@ -4,7 +4,7 @@ public class ClickToSetUnactive : MonoBehaviour {
     /// <summary>
     /// Closes this panel on any tap or the Escape key.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {

@@ -137,7 +137,7 @@ public class CloudSaver : MonoBehaviour {
         if (userSignedIn && game != null)
         {
             SavedGameMetadataUpdate updatedMetadata = new SavedGameMetadataUpdate.Builder()
-            .WithUpdatedPlayedTime(TimeSpan.FromMinutes(game.TotalTimePlayed.Minutes + 1))
+            .WithUpdatedPlayedTime(game.TotalTimePlayed + TimeSpan.FromMinutes(1))
             .WithUpdatedDescription("Saved at: " + System.DateTime.Now)
             .Build();
             
@@ -168,7 +168,11 @@ public class CloudSaver : MonoBehaviour {
     		
     		Action<SavedGameRequestStatus, ISavedGameMetadata> callback = (status, game) =>
             {
-                
+                if (status == SavedGameRequestStatus.Success)
+                {
+                    mainScript.theUI.showPopupGeneric(LEManager.GetLocString("popupSavedToCloud"), "Manteb!");
+                    Debug.Log(getDataStringToSave());
+                }
             };
 
             Action<SavedGameRequestStatus, byte[]> readBinaryCallback = (status, data) =>
@@ -188,7 +192,8 @@ public class CloudSaver : MonoBehaviour {
                     PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(game, readBinaryCallback);
 
                     // The first successful open only asks the player to confirm; confirming calls
-                    // SaveGame again, which now goes to the saved-popup branch.
+                    // SaveGame again, which now writes through the handle just opened and shows
+                    // the saved popup once the write succeeds.
                     if ( PlayerPrefs.GetInt("NgamNonIsCloudSaving") == 0 )
                     {
                         PlayerPrefs.SetInt("NgamNonIsCloudSaving", 1); // 1 mean, we ask player already for save to cloud
@@ -202,21 +207,16 @@ public class CloudSaver : MonoBehaviour {
                         });
                         mainScript.giveBounceEffect(mainScript.theUI.UIPopupYesNo, 1.1f);
                     } else {
-                        mainScript.theUI.showPopupGeneric(LEManager.GetLocString("popupSavedToCloud"), "Manteb!");
-                        Debug.Log(getDataStringToSave());
+                        SaveData data = new SaveData()
+                        {
+                            playerStringToSave = getDataStringToSave()
+                        };
+                        WriteSaveGame(game, SaveData.ToBytes(data), callback);
                     }
                 }
             };
 
-            SaveData data = new SaveData()
-            {
-                playerStringToSave = getDataStringToSave()
-            };
-            
-            // Opening is asynchronous, so the write below uses whatever currentGame held before
-            // this call; on the first save it is null and nothing is written.
             ReadSaveGame("NgamNonDataCloud", writeCallback);
-            WriteSaveGame(currentGame, SaveData.ToBytes(data), callback);
         }
     }
 

@@ -199,8 +199,8 @@ public class DatabaseScript : MonoBehaviour
 
 	/// <summary>
 	/// Average gold per passenger. Stage upgrades count once per seat, route upgrades once. Here
-	/// the upgrade term uses sublevel-1, so a freshly bought sublevel adds nothing. The division is
-	/// integer division before CeilToInt, so it rounds down. Example: 7 / 2 gives 3.
+	/// the upgrade term uses sublevel-1, so a freshly bought sublevel adds nothing. The average is
+	/// rounded up. Example: 7 / 2 gives 4.
 	/// </summary>
 	public int getGoldRata2Penumpang() {
         int goldReturn = 1;
@@ -217,7 +217,7 @@ public class DatabaseScript : MonoBehaviour
         }
         updatePenumpangMax();
         // penumpangMax is refreshed just above, so the divisor matches the current route levels.
-        goldReturn = Mathf.CeilToInt( goldReturn / penumpangMax );
+        goldReturn = Mathf.CeilToInt( (float)goldReturn / penumpangMax );
         return goldReturn;
     }
     //total tarif setiap sekali isi

@@ -131,6 +131,7 @@ public class ExternalMusicManager : MonoBehaviour
 	public void ReloadSounds()
 	{
 		clips.Clear();
+		StopAllCoroutines();
 
 		var info = new DirectoryInfo(absolutePath);
 		soundFiles = info.GetFiles().Where(f => IsValidFileType(f.Name)).ToArray();
@@ -147,7 +148,7 @@ public class ExternalMusicManager : MonoBehaviour
 
 	private bool IsValidFileType(string fileName)
 	{
-		return validExtensions.Contains(Path.GetExtension(fileName));
+		return validExtensions.Contains(Path.GetExtension(fileName).ToLower());
 	}
 
 	
@@ -159,8 +160,10 @@ public class ExternalMusicManager : MonoBehaviour
 
 		AudioClip clip = www.GetAudioClip (false);
 
-		while (!clip.isReadyToPlay)
+		while (!clip.isReadyToPlay && www.error == null)
 			yield return www;
+		if (!clip.isReadyToPlay)
+			yield break;
 
 		print("done loading");
 
@@ -177,6 +180,8 @@ public class ExternalMusicManager : MonoBehaviour
 	public void removeFromPlaylist(int _id)
 	{
 		clips.RemoveAt(_id);
+		if (_id <= currentIndex)
+			currentIndex--;
 		updatePlaylist ();
 	}
 

@@ -19,7 +19,7 @@ public class KecoaManager : MonoBehaviour {
 		mainScript.kecoaManager=this;
 	}
 
-	void OnEnabled()
+	void OnEnable()
 	{
 		mainScript.kecoaManager=transform.gameObject.GetComponent<KecoaManager>();
 	}

@@ -98,7 +98,8 @@ public class KuponChecker : MonoBehaviour {
 		}
 		else if(kodeDariInput.StartsWith("turnbacktime"))
 		{
-			int jmlH = System.Convert.ToInt32(kodeDariInput.Substring(12));
+			int jmlH;
+			int.TryParse(kodeDariInput.Substring(12), out jmlH);
 
 			int a=PlayerPrefs.GetInt("NgamNonDataDailyLongRewardCollected");
 
@@ -149,14 +150,14 @@ public class KuponChecker : MonoBehaviour {
 				mainScript.theUI.showNotifGeneric("sukses",5f);
 			}
 
-			if(hasToken && kodeDariInput==cheatTokenString+cheatTokenString+cheatTokenString)
+			else if(hasToken && kodeDariInput==cheatTokenString+cheatTokenString+cheatTokenString)
 			{
 				mainScript.addStars(1000);
 				mainScript.Database.saveDataGold();
 				mainScript.theUI.showNotifGeneric("sukses",5f);
 			}
 
-			if(kodeDariInput==codeFromServer)
+			else if(kodeDariInput==codeFromServer)
 			{
 				//cek sudah pernah dipakai
 				if(PlayerPrefs.HasKey("NgamNonDataKupon"))

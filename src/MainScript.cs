@@ -177,7 +177,7 @@ public class MainScript : MonoBehaviour {
 
 		// Setup Tukang Kendang pas ganti stage
 		if (timerActiveTukangKendang > 0f) {
-			setupTukangKendang (timerActiveTukangKendang, false);
+			setupTukangKendang (timerActiveTukangKendang, masKendangFromAds);
 		}
 
 		if (arrayLikeForMoney.Count > 0) {
@@ -300,7 +300,7 @@ public class MainScript : MonoBehaviour {
 			}
 
 			// Reset pengaturan harian
-			if (PlayerPrefs.GetString ("NgamNonDataDateToday") != DateTime.Now.Day.ToString ()) {
+			if (PlayerPrefs.GetString ("NgamNonDataDateToday") != DateTime.Now.ToString ("yyyy-MM-dd")) {
 				PlayerPrefs.SetString("NgamNonDataDailyReward", "0");
 				PlayerPrefs.SetString("NgamNonDataDailyLongReward", "0");
 				PlayerPrefs.SetString("NgamNonDataWheelOfFortune", "0");
@@ -313,7 +313,7 @@ public class MainScript : MonoBehaviour {
 			}
 
 			// update tanggalnya
-			PlayerPrefs.SetString ("NgamNonDataDateToday", DateTime.Now.Day.ToString ());
+			PlayerPrefs.SetString ("NgamNonDataDateToday", DateTime.Now.ToString ("yyyy-MM-dd"));
 		} else { // no data = new player
 			// A new player goes to the opening scene. The return skips all setup below.
 			theUI.blackScreen.SetActive (true);
@@ -377,7 +377,7 @@ public class MainScript : MonoBehaviour {
 		int TotalMinute = 3600 * 20;
 		// detik di 20 jam kemudian
 		float SatuMenit = TotalMinute / 60;
-		int GoldPer20Jam = Mathf.FloorToInt(SatuMenit * (0.3f * Database.getGoldPerMinute()));
+		long GoldPer20Jam = (long)Math.Floor(SatuMenit * (0.3f * Database.getGoldPerMinute()));
 		LocalNotification.SendNotification(1, TotalMinute, "Ngamen Nonstop", LocalizationEditor.LEManager.GetLocString("textNotif")
 		                                   +" "+ Database.formatNumber(GoldPer20Jam), Color.red, true, true, true, "app_icon", LocalNotification.NotificationExecuteMode.Inexact);
 	}
@@ -482,7 +482,7 @@ public class MainScript : MonoBehaviour {
 
 		// A random seat is picked. If it is taken, the method calls itself again until it lands on
 		// a free seat.
-		GameObject pos = arraySeat[UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * arraySeat.Count)];
+		GameObject pos = arraySeat[UnityEngine.Random.Range(0, arraySeat.Count)];
 		if (pos.GetComponent<SeatScript> ().isTaken) {
 			addPenonton(_ID);
 			return;
@@ -511,8 +511,8 @@ public class MainScript : MonoBehaviour {
 
 		// set komentar
 		if (!tutorialScript.gameObject.activeInHierarchy && UnityEngine.Random.value <= 0.2f && !theUI.UIBalloonText.activeInHierarchy
-		    && arrayKomentarPenonton[UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * arrayKomentarPenonton.Count)] != null) {
-			string comment = arrayKomentarPenonton[UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * arrayKomentarPenonton.Count)];
+		    && arrayKomentarPenonton.Count > 0 && arrayKomentarPenonton[UnityEngine.Random.Range(0, arrayKomentarPenonton.Count)] != null) {
+			string comment = arrayKomentarPenonton[UnityEngine.Random.Range(0, arrayKomentarPenonton.Count)];
 			theUI.showBalloonText (GOpenonton.transform, comment);
 		}
 
@@ -723,7 +723,7 @@ public class MainScript : MonoBehaviour {
 				});
 			}
 		}else{
-			masKendangFromAds = true;
+			masKendangFromAds = _fromAds;
 		}
 		Database.saveDataWait ();
 
@@ -763,7 +763,7 @@ public class MainScript : MonoBehaviour {
 
 		// Offline pay is 30% of the live rate. For example, at 100 gold per minute with 1200
 		// minutes away, 1200 × 30 = 36000 gold.
-		goldWhileClosed = Mathf.FloorToInt ((float)difTime * (0.3f * Database.getGoldPerMinute ()));
+		goldWhileClosed = (long)Math.Floor (difTime * (0.3f * Database.getGoldPerMinute ()));
 
 		// atleast 1 menit baru dihitung OFFline
 		if (difTime >= 1) {
@@ -846,6 +846,7 @@ public class MainScript : MonoBehaviour {
 		yield return w;
 		if (w.error != null) {
 			Debug.Log("Error .. " + w.error);
+			StartCoroutine (CheckServerDate ());
 		}
 		else {
 			Debug.Log ("jam event server= " + w.text);
@@ -869,8 +870,7 @@ public class MainScript : MonoBehaviour {
 			} else {
 				Debug.Log ("jam event belum dimulai");
 			}
-			// The date check only starts after the hour request succeeds. If the hour request
-			// fails, the Ramadan package UI is never updated.
+			// The date check starts once the hour request has answered, or failed.
 			StartCoroutine (CheckServerDate ());
 		}
 	}
@@ -878,9 +878,9 @@ public class MainScript : MonoBehaviour {
 	void Update(){
 		if (feverMode) {
 			if (feverTimer > 0f) {
-				// One is taken off per frame, not per second. The 3 that refreshCurrentStage sets
-				// ends fever within three frames.
-				feverTimer--;
+				// One is taken off per second. The 3 that refreshCurrentStage sets ends fever
+				// within three seconds.
+				feverTimer -= Time.deltaTime;
 				theUI.updateUIFeverTimer();
 			} else {
 				feverTimer = 0f;
@@ -918,6 +918,11 @@ public class MainScript : MonoBehaviour {
 		// Data is saved first, then the reminder is rescheduled using the saved gold rate.
 		Database.saveAllData ();
 		setPushNotification ();
+	}
+
+	void OnDestroy(){
+		FirebaseMessaging.TokenReceived -= OnTokenReceived;
+		FirebaseMessaging.MessageReceived -= OnMessageReceived;
 	}
 
 	public bool IsAppInstalled(string bundleID) {

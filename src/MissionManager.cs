@@ -72,12 +72,11 @@ public class MissionManager : MonoBehaviour
     }
 
     public void resetMissionContent() {
-        // The index is in the range 0 to Count-1, since Random.value is below 1 except in the rare
-        // case where it returns exactly 1.
-        currentMissionID = Mathf.FloorToInt(Random.value * arrayMission.Count);
+        // The index is in the range 0 to Count-1.
+        currentMissionID = Random.Range(0, arrayMission.Count);
 
-        //retry if last id has been selected
-        if (currentMissionID == lastMissionID)
+        //retry if last id has been selected, unless it is the only mission that can be drawn
+        if (currentMissionID == lastMissionID && arrayMission.Count(m => m.GetComponent<MissionToken>().isActive && !m.GetComponent<MissionToken>().nama.Contains("Share")) > 1)
         {
             resetMissionContent();
             return;

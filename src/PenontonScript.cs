@@ -227,8 +227,13 @@ public class PenontonScript : MonoBehaviour {
 	{
 		if(mainScript.theUI.miniGameManager.isMiniGameMode == true)
 		{
-			// In mini game mode the spectator is destroyed, but this call still updates the label.
+			// In mini game mode the spectator leaves: its seat, list entry, label and timer go too.
+			currentSeat.gameObject.GetComponent<SeatScript>().isTaken = false;
+			mainScript.arrayPenonton.Remove(this.gameObject);
+			Destroy(textUI);
+			LeanTween.cancel (idDelayedCall);
 			Destroy(this.gameObject, 0.01f);
+			return;
 		}
 		textUI.transform.FindChild ("txt_value").GetComponent<UnityEngine.UI.Text> ().text = mainScript.Database.formatNumber (goldValueDefault + Mathf.FloorToInt(kepuasanBonusTemp));
 		// Any running scale tween is cancelled first so the pop always starts again from 0.5.

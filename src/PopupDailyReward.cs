@@ -12,8 +12,9 @@ public class PopupDailyReward : MonoBehaviour {
 	private bool isClaimed;
 
 	/// <summary>
-	/// Each call moves the collected count forward by one. Past 30 the reward is marked claimed and
-	/// nothing more is given.
+	/// Each call moves the collected count forward by one; a fresh save starts below the first
+	/// token, so the first day's is token 0. Past 30 the reward is marked claimed and nothing more
+	/// is given.
 	/// </summary>
 	public void setTodaysReward(){
 		if (PlayerPrefs.GetInt ("NgamNonDataDailyLongRewardCollected") > 30) {
@@ -23,7 +24,7 @@ public class PopupDailyReward : MonoBehaviour {
 		}
 		isClaimed = false;
 		if (!PlayerPrefs.HasKey ("NgamNonDataDailyLongRewardCollected")) {
-			PlayerPrefs.SetInt ("NgamNonDataDailyLongRewardCollected", 0);
+			PlayerPrefs.SetInt ("NgamNonDataDailyLongRewardCollected", -1);
 		}
 		currentRewardCollected = PlayerPrefs.GetInt ("NgamNonDataDailyLongRewardCollected");
 		PlayerPrefs.SetInt ("NgamNonDataDailyLongRewardCollected", currentRewardCollected + 1);

@@ -227,13 +227,13 @@ public class ShakeControler : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Raycasts the pointer position against all UI raycasters. Any hit means the press landed on
-	/// UI.
+	/// Raycasts the given screen position against all UI raycasters. Any hit means the press
+	/// landed on UI.
 	/// </summary>
-	bool IsPointerOverUIObject() { //kalo true, berarti keminduh UI
+	bool IsPointerOverUIObject(Vector2 position) { //kalo true, berarti keminduh UI
 
 		PointerEventData eventDataCurrentPosition = new PointerEventData(EventSystem.current);
-		eventDataCurrentPosition.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		eventDataCurrentPosition.position = position;
 		List<RaycastResult> results = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(eventDataCurrentPosition, results);
 
@@ -248,7 +248,7 @@ public class ShakeControler : MonoBehaviour {
 			// flag.
 			for (int i = 0; i < Input.touchCount; i++) {
 				if (Input.GetTouch (i).phase == TouchPhase.Began) {
-					if(!IsPointerOverUIObject ()){ //kalo kepencet UI, jangan count, tapi kalo sebaliknya, Count!
+					if(!IsPointerOverUIObject (Input.GetTouch (i).position)){ //kalo kepencet UI, jangan count, tapi kalo sebaliknya, Count!
 						isTapping = true;
 					}
 				}
@@ -276,8 +276,8 @@ public class ShakeControler : MonoBehaviour {
 				return;
 			}
 			// comboShake resets when the dance window ends, so a new move is picked at each 20th
-			// shake of an unbroken combo.
-			if (comboShake % 20 == 0) {
+			// shake of an unbroken combo, once, in that shake's frame.
+			if (comboShake % 20 == 0 && counterShaking == 19) {
 				mainScript.mainChar.GetComponent<CharacterScript> ().randomizeDanceMove ();
 			}
 			if (mainScript.feverMode) {

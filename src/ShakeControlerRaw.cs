@@ -59,10 +59,10 @@ public class ShakeControlerRaw : MonoBehaviour {
 		}
 	}
 
-	bool IsPointerOverUIObject() { //kalo true, berarti keminduh UI
+	bool IsPointerOverUIObject(Vector2 position) { //kalo true, berarti keminduh UI
 
 		PointerEventData eventDataCurrentPosition = new PointerEventData(EventSystem.current);
-		eventDataCurrentPosition.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		eventDataCurrentPosition.position = position;
 		List<RaycastResult> results = new List<RaycastResult>();
 		EventSystem.current.RaycastAll(eventDataCurrentPosition, results);
 
@@ -75,7 +75,7 @@ public class ShakeControlerRaw : MonoBehaviour {
 		if (Input.touchCount > 0) {
 			for (int i = 0; i < Input.touchCount; i++) {
 				if (Input.GetTouch (i).phase == TouchPhase.Began) {
-					if(!IsPointerOverUIObject ()){ //kalo kepencet UI, jangan count, tapi kalo sebaliknya, Count!
+					if(!IsPointerOverUIObject (Input.GetTouch (i).position)){ //kalo kepencet UI, jangan count, tapi kalo sebaliknya, Count!
 						isTapping = true;
 						// Unlike ShakeControler, every new touch in the frame adds one.
 						if(countShake)

@@ -57,13 +57,13 @@ public class SupirScript : MonoBehaviour {
 		// idle.
 		LeanTween.delayedCall (1.5f, () => {
 			Destroy(textUI); 
-			randomNum = Mathf.FloorToInt(Random.value * 3);
+			randomNum = Random.Range(0, 3);
 			myAnimator.SetInteger ("Dancing", -1);
 			myAnimator.SetTrigger ("Idle");
 		});
 		textUI.transform.FindChild ("txt_value").GetComponent<RectTransform> ().sizeDelta *= 2;
 		textUI.transform.FindChild ("txt_value").GetComponent<Text> ().color = Color.white;
-		int rand = Mathf.FloorToInt (Random.value * arrayKomentarSopir.Count);
+		int rand = Random.Range (0, arrayKomentarSopir.Count);
 		textUI.transform.FindChild ("txt_value").GetComponent<Text> ().text = arrayKomentarSopir[rand];
 		textUI.transform.FindChild ("img_icon").gameObject.SetActive (false);
 		// Sounds are matched to comments by index. A null entry plays nothing.

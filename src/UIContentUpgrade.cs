@@ -81,10 +81,10 @@ public class UIContentUpgrade : MonoBehaviour {
 			}
 		}else{
 			//udah max lvl
-			cekMyAchievements();
 			sourceGOScript.justUpgraded = true;
 			sourceGOScript.sublevel = 1;
 			sourceGOScript.level += 1;
+			cekMyAchievements();
 			if(upgradeTab==1){
 				mainScript.mainChar.GetComponent<CharacterScript>().refreshUpgradeVisuals();
 				mainScript.mainChar.GetComponent<CharacterScript>().showUpgradeEffect();

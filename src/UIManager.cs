@@ -129,6 +129,7 @@ public class UIManager : MonoBehaviour {
     /// pauseUpdatePerSecond cancels.
     /// </summary>
     int IDUpdatePerSec;
+    int idHideBalloon;
 
     Transform balloonTarget;
 
@@ -262,23 +263,25 @@ public class UIManager : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Without this key the method returns early, which leaves the black screen up and the link
-        // list empty.
+        // The list is indexed by the saved language id, so entry 0 is used for Indonesian and
+        // entry 1 for English.
+        fbLink.Add("https://www.facebook.com/examplefanpage/");
+        fbLink.Add("https://www.facebook.com/examplefanpage/");
+        // Without this key the method returns early, which leaves the black screen up.
         if (!PlayerPrefs.HasKey("NgamNonDataOpening")) {
             return;
         } else {
             blackScreen.SetActive(false);
         }
-        // The list is indexed by the saved language id, so entry 0 is used for Indonesian and
-        // entry 1 for English.
-        fbLink.Add("https://www.facebook.com/examplefanpage/");
-        fbLink.Add("https://www.facebook.com/examplefanpage/");
     }
 
     public void init() {
         reloadUpgradeUICharacter();
         reloadUpgradeUIStage();
 
+        // reloadUpgradeUIStage has already made the route rows; they are made here only if it
+        // left the route panel empty.
+        if (panelUIRouteUpgrade != null && panelUIRouteUpgrade.transform.childCount == 0)
         for (int i = 0; i < mainScript.Database.arrayGOUpgRoute.Count; i++) {
             GameObject go = Instantiate(PrefabUpgContent);
             go.transform.SetParent(panelUIRouteUpgrade.transform);
@@ -820,9 +823,10 @@ public class UIManager : MonoBehaviour {
 
 		UIBalloonText.transform.FindChild ("txt_content").GetComponent<Text> ().text = _txt;
 		mainScript.giveBounceEffect (UIBalloonText, 1.1f);
-		// Each call schedules its own hide after 4 seconds. Older pending hides are not cancelled,
-		// so they can close a newer balloon early.
-		LeanTween.delayedCall (4, hideBalloonText);
+		// Each call schedules its own hide after 4 seconds and cancels the older pending one, so it
+		// cannot close a newer balloon early.
+		LeanTween.cancel (idHideBalloon);
+		idHideBalloon = LeanTween.delayedCall (4, hideBalloonText).id;
 	}
 
 	public void updatePosBalloonText() {
@@ -1354,9 +1358,9 @@ public class UIManager : MonoBehaviour {
         mainScript.Database.saveDataGold();
     }
 
-    bool IsPointerOverUIObject() {
+    bool IsPointerOverUIObject(Vector2 position) {
         PointerEventData eventDataCurrentPosition = new PointerEventData(EventSystem.current);
-        eventDataCurrentPosition.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        eventDataCurrentPosition.position = position;
         List<RaycastResult> results = new List<RaycastResult>();
         EventSystem.current.RaycastAll(eventDataCurrentPosition, results);
         // Any raycast hit on the UI counts, including images that only block input.
@@ -1410,10 +1414,9 @@ public class UIManager : MonoBehaviour {
             for (int i = 0; i < Input.touchCount; i++) {
                 Touch touch = Input.GetTouch(i);
                 if (touch.phase == TouchPhase.Began) {
-                    // This check uses Input.mousePosition rather than the touch position. Touch
-                    // and mouse input are both handled below, so one tap can reach a world object
-                    // twice on a device where touches also produce mouse events.
-                    if (IsPointerOverUIObject() == false) {
+                    // The mouse is handled below only when there is no touch, so a tap that also
+                    // reports the mouse button reaches a world object once.
+                    if (IsPointerOverUIObject(touch.position) == false) {
                         // Only colliders on the "Clickable Objects" layer within 100 units are
                         // tested, and they are matched by object name.
                         int layerMask = LayerMask.GetMask("Clickable Objects");
@@ -1439,8 +1442,8 @@ public class UIManager : MonoBehaviour {
             }
         }
 
-        if (Input.GetMouseButtonDown(0)) {
-			if (IsPointerOverUIObject() == false) {
+        if (Input.GetMouseButtonDown(0) && Input.touchCount == 0) {
+			if (IsPointerOverUIObject(Input.mousePosition) == false) {
 
 				int layerMask = LayerMask.GetMask("Clickable Objects");
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -1496,6 +1499,7 @@ public class UIManager : MonoBehaviour {
         screenTex.Apply();
 
         byte[] bytes = screenTex.EncodeToPNG();
+        Destroy(screenTex);
 
         //// nama file \\
         string fileName = "Ngamen_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".png";

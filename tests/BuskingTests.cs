@@ -92,7 +92,9 @@ public class BuskingTests : GameTest {
 		EngineHost.Tap(centre);
 		Assert.Equal(before + 2f, main.arrayPenonton[0].GetComponent<PenontonScript>().kepuasanBonusTemp);
 
-		EngineHost.RunFrames(31);
+		EngineHost.RunSeconds(1f);
+		Assert.True(main.feverMode);
+		EngineHost.RunSeconds(29.1f);
 		Assert.False(main.feverMode);
 		Assert.False(Shown("Canvas/MainUI/UIPopupFeverMode"));
 		Assert.True(bus.frontWindow.activeSelf);
@@ -158,6 +160,8 @@ public class BuskingTests : GameTest {
 		EngineHost.RunSeconds(1.2f);
 		Assert.True(ui.tabCharBtn.activeSelf && ui.tabIAPBtn.activeSelf && ui.btnLeftPanel.activeSelf);
 		next(); next();
+		// the fever from the earlier shakes runs out before the bar can fill again
+		EngineHost.RunSeconds(30f);
 		for (int i = 0; i < 300 && tutorial.tutorialStep == 14; i++) EngineHost.Shake();
 		Assert.Equal(15, tutorial.tutorialStep);
 		Assert.False(ui.btnOptions.activeSelf);

@@ -181,6 +181,13 @@ public class OnlineTests : GameTest {
 		EngineHost.RunFrames(1);
 		Assert.Equal("Your data is saved in the cloud", Text(popup));
 		Assert.NotEmpty(Directory.GetFiles(System.IO.Path.Combine(data, "savedgames")));
+		// a second save opens the saved game anew and adds a minute to its played time
+		Press("Canvas/PopupUI/UIPopupOption/GoogleContent/btn_saveCloud");
+		EngineHost.RunFrames(2);
+		TimeSpan played = TimeSpan.Zero;
+		GooglePlayGames.PlayGamesPlatform.Instance.SavedGame.OpenWithAutomaticConflictResolution("NgamNonDataCloud", GooglePlayGames.BasicApi.DataSource.ReadCacheOrNetwork, GooglePlayGames.BasicApi.SavedGame.ConflictResolutionStrategy.UseLongestPlaytime, (status, game) => played = game.TotalTimePlayed);
+		EngineHost.RunFrames(1);
+		Assert.Equal(TimeSpan.FromMinutes(2), played);
 
 		main.addGold(70000);
 		main.addStars(40);

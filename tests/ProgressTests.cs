@@ -34,12 +34,17 @@ public class ProgressTests : GameTest {
 		Assert.Equal("\"150; 1; 1\"", main.Database.JSONSaveFile.GetField("UpgGOManager100").ToString());
 		Assert.False(ui.UpgradeUI.activeSelf);
 
-		// a bus upgrade: the seats get their level-1 look; the second step raises the fare
+		// a bus upgrade: the seats get their level-1 look and keep both their materials through the
+		// flash; the second step raises the fare
+		MeshRenderer seatMesh = main.mainBus.GetComponent<BusScript>().GOKursi.GetComponent<MeshRenderer>();
+		seatMesh.materials = new[] { seatMesh.material, new Material(seatMesh.material) };
 		Press("Canvas/MainUI/btn_tabBus");
 		EngineHost.RunFrames(1);
 		GameObject seats = row(ui.panelUIStageUpgrade, 0);
 		Press(buy(seats));
-		Assert.Equal("TKursiLv1", main.mainBus.GetComponent<BusScript>().GOKursi.GetComponent<MeshRenderer>().material.mainTexture.name);
+		Assert.Equal("TKursiLv1", seatMesh.material.mainTexture.name);
+		EngineHost.RunSeconds(3.2f);
+		Assert.Equal(2, seatMesh.materials.Length);
 		int fare = main.Database.getGoldTotalTarif();
 		Press("Canvas/MainUI/btn_tabBus");
 		EngineHost.RunFrames(1);
@@ -136,6 +141,15 @@ public class ProgressTests : GameTest {
 		Assert.NotEqual(9, missions.currentActiveMissionToken.ID);
 		Assert.Equal(0, missions.currentActiveMissionToken.point);
 		Assert.False(Find<UIManager>().UpgradeUI.activeSelf);
+
+		// the only mission left to draw is drawn again
+		MissionToken only = missions.currentActiveMissionToken;
+		foreach (GameObject m in missions.arrayMission) m.GetComponent<MissionToken>().isActive = m == only.gameObject;
+		missions.addPoint(only.pointMax);
+		Press("Canvas/MainUI/btn_tabMission");
+		Press("Canvas/UpgradeUI/PanelMission/MissionContent/btn_ambilHadiah");
+		Assert.Same(only, missions.currentActiveMissionToken);
+		Assert.Equal(0, only.point);
 	}
 
 	[Fact]
@@ -180,8 +194,13 @@ public class ProgressTests : GameTest {
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}
 
-	void startAway(double minutes) {
+	void startAway(double minutes, int routeLevel = 0) {
 		StartReturningPlayer(2f);
+		if (routeLevel > 0) {
+			UpgradeGOManager route = Find<MainScript>().Database.arrayGOUpgRoute[0].GetComponent<UpgradeGOManager>();
+			route.level = routeLevel;
+			route.saveToDatabase();
+		}
 		EngineHost.Quit();
 		string file = Path.Combine(data, "playerprefs.json");
 		string prefs = File.ReadAllText(file);
@@ -194,8 +213,17 @@ public class ProgressTests : GameTest {
 	public void OfflineEarningsAreAThirdOfTheRateForAtMostTwentyHours() {
 		startAway(3000);
 		MainScript main = Find<MainScript>();
-		Assert.Equal(Mathf.FloorToInt(1200 * (0.3f * main.Database.getGoldPerMinute())), main.goldWhileClosed);
+		Assert.Equal((long)Math.Floor(1200.0 * (0.3f * main.Database.getGoldPerMinute())), main.goldWhileClosed);
 		Assert.True(Shown("Canvas/PopupUI/UIPopupLoadGame"));
+	}
+
+	[Fact]
+	public void OfflineEarningsPastTheIntRangeAreKept() {
+		startAway(3000, 500000);
+		MainScript main = Find<MainScript>();
+		Assert.True(main.Database.getGoldPerMinute() > 6000000);
+		Assert.Equal((long)Math.Floor(1200.0 * (0.3f * main.Database.getGoldPerMinute())), main.goldWhileClosed);
+		Assert.True(main.goldWhileClosed > int.MaxValue);
 	}
 
 	[Fact]

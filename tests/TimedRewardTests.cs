@@ -8,7 +8,7 @@ public class TimedRewardTests : GameTest {
 	static readonly Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 
 	[Fact]
-	public void TheDrummerAskedByATapPlaysSixtySecondsThenShowsHisResultAndWaitsTwoHours() {
+	public void TheDrummerAskedByATapPlaysSixtySecondsThenOffersToDoubleHisResultAndWaitsTwoHours() {
 		StartReturningPlayer();
 		MainScript main = Find<MainScript>();
 		Assert.True(main.tukangKendang.activeSelf);
@@ -26,8 +26,9 @@ public class TimedRewardTests : GameTest {
 		EngineHost.RunSeconds(58f);
 		Assert.False(main.tukangKendang.activeSelf);
 		Assert.True(main.hasilKendangan > 0);
-		Assert.True(Shown("Canvas/PopupUI/UIPopupHasilKendangNoAds"));
-		Assert.Equal(main.Database.formatNumber(main.hasilKendangan), Text("Canvas/PopupUI/UIPopupHasilKendangNoAds/txt_content_prize"));
+		Assert.True(Shown("Canvas/PopupUI/UIPopupHasilKendang"));
+		Assert.False(Shown("Canvas/PopupUI/UIPopupHasilKendangNoAds"));
+		Assert.Equal(main.Database.formatNumber(main.hasilKendangan), Text("Canvas/PopupUI/UIPopupHasilKendang/txt_content_prize"));
 		Assert.InRange(main.timerWaitTukangKendang, 7190f, 7200f);
 		Assert.StartsWith("01:59:", Text("Canvas/MainUI/txt_waitKendang"));
 	}
@@ -65,7 +66,11 @@ public class TimedRewardTests : GameTest {
 		Assert.False(main.boxArisan.activeSelf);
 		Press("Canvas/PopupUI/UIPopupTutorialArisan/btn_ok");
 		Assert.True(Shown("Canvas/PopupUI/UIPopupArisan"));
+		holdFares(main);
 	}
+
+	// the passengers on board wait, so that no fare lands among the gold a test counts
+	static void holdFares(MainScript main) { foreach (GameObject p in main.arrayPenonton) p.GetComponent<PenontonScript>().pauseWaiting(); }
 
 	[Fact]
 	public void TwentyShakesWinTheArisanAndAnAdDoublesItWithinTheDailyLimit() {
@@ -118,6 +123,7 @@ public class TimedRewardTests : GameTest {
 		Assert.False(kecoa.kecoa.activeSelf);
 		EngineHost.RunSeconds(30f);
 		Assert.True(kecoa.kecoa.activeSelf);
+		holdFares(main);
 		long gold = main.Database.gold;
 		Press("Canvas/MainUI/Kecoa/kecoa");
 		Assert.True(kecoa.sandal.activeSelf);
@@ -139,13 +145,14 @@ public class TimedRewardTests : GameTest {
 	}
 
 	const string wheelDone = ",\"NgamNonDataWheelOfFortune\":\"s:1\",\"NgamNonDataDailyLongReward\":\"s:0\"";
-	static string today { get { return ",\"NgamNonDataDateToday\":\"s:" + DateTime.Now.Day + "\""; } }
+	static string today { get { return ",\"NgamNonDataDateToday\":\"s:" + DateTime.Now.ToString("yyyy-MM-dd") + "\""; } }
 
 	[Fact]
 	public void TodaysDailyRewardIsClaimedOnceAndTheBadgeClears() {
 		StartReturningPlayer(1f, wheelDone + today);
 		MainScript main = Find<MainScript>();
-		Assert.Equal(1, PlayerPrefs.GetInt("NgamNonDataDailyLongRewardCollected"));
+		// a fresh save's first day is the first token
+		Assert.Equal(0, PlayerPrefs.GetInt("NgamNonDataDailyLongRewardCollected"));
 		Assert.True(Shown("Canvas/MainUI/btn_dailyRewards/icon_new"));
 		Press("Canvas/MainUI/btn_dailyRewards");
 		string daily = "Canvas/PopupUI/UIPopupDailyReward/";
@@ -153,8 +160,8 @@ public class TimedRewardTests : GameTest {
 		Press(daily + "Content/Day3");
 		Assert.Equal("Coins: " + main.Database.formatNumber(main.Database.getGoldTotalTarif() * 100), Text(daily + "ToolTips/Text"));
 		long gold = main.Database.gold;
-		long prize = EngineHost.Find(daily + "Content/Day2").GetComponent<PopupDailyRewardToken>().prizeCoin;
-		Assert.True(Shown(daily + "Content/Day1/img_claim"));
+		long prize = EngineHost.Find(daily + "Content/Day1").GetComponent<PopupDailyRewardToken>().prizeCoin;
+		Assert.False(Shown(daily + "Content/Day1/img_claim"));
 		Press(daily + "btn_claim");
 		Assert.Equal(gold + prize, main.Database.gold);
 		Assert.Equal(main.Database.formatNumber(prize), Text("Canvas/PopupUI/UIPopupPrizeDaily/txt_prize"));
@@ -162,7 +169,8 @@ public class TimedRewardTests : GameTest {
 		Assert.False(Shown("Canvas/MainUI/btn_dailyRewards/icon_new"));
 		Assert.Equal("1", PlayerPrefs.GetString("NgamNonDataDailyLongReward"));
 		Press("Canvas/MainUI/btn_dailyRewards");
-		Assert.True(EngineHost.Find(daily + "Content/Day2/img_claim").activeSelf);
+		Assert.True(EngineHost.Find(daily + "Content/Day1/img_claim").activeSelf);
+		Assert.False(EngineHost.Find(daily + "Content/Day2/img_claim").activeSelf);
 		Assert.False(EngineHost.Find(daily + "btn_claim").GetComponent<Button>().interactable);
 	}
 

@@ -217,6 +217,11 @@ namespace UnityEngine {
 			return co;
 		}
 
+		internal static void stopCoroutines(MonoBehaviour owner) {
+			foreach (Coroutine co in coroutines.Where(co => co.owner == owner)) co.done = true;
+			coroutines.RemoveAll(co => co.owner == owner);
+		}
+
 		static void step(Coroutine co) {
 			try {
 				if (!co.routine.MoveNext()) { co.done = true; return; }
@@ -368,6 +373,7 @@ namespace UnityEngine {
 		static System.Random rng = new System.Random(0);
 		internal static void seed(int s) { rng = new System.Random(s); }
 		public static float value { get { return (float)rng.NextDouble(); } }
+		public static int Range(int min, int max) { return min < max ? min + (int)(rng.NextDouble() * (max - min)) : min; }
 	}
 
 	public sealed class WaitForSeconds {

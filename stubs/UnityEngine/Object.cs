@@ -143,6 +143,7 @@ namespace UnityEngine {
 		internal bool awoken, live, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine); }
+		public void StopAllCoroutines() { Engine.stopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 
 		internal override Component cloneFor(GameObject owner) {
