@@ -148,6 +148,8 @@ public class KuponChecker : MonoBehaviour {
 				mainScript.kucingKeberuntungan.SetActive(true);
 				mainScript.Database.saveDataIAP();
 				mainScript.theUI.showNotifGeneric("sukses",5f);
+				mainScript.theUI.UIPopupLoading.SetActive(false);
+				this.gameObject.SetActive(false);
 			}
 
 			else if(hasToken && kodeDariInput==cheatTokenString+cheatTokenString+cheatTokenString)
@@ -155,6 +157,8 @@ public class KuponChecker : MonoBehaviour {
 				mainScript.addStars(1000);
 				mainScript.Database.saveDataGold();
 				mainScript.theUI.showNotifGeneric("sukses",5f);
+				mainScript.theUI.UIPopupLoading.SetActive(false);
+				this.gameObject.SetActive(false);
 			}
 
 			else if(kodeDariInput==codeFromServer)
