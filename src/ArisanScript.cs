@@ -78,7 +78,7 @@ public class ArisanScript : MonoBehaviour {
 	}
 
 	private void updateBarProgress() {
-		transform.FindChild("PanelContent").FindChild("img_progress").FindChild("img_value").GetComponent<Image>().fillAmount = ((float)shakeCount / (float)shakeCountMax);
+		transform.FindChild("PanelContent").FindChild("img_progress").FindChild("img_value").GetComponent<Image>().fillAmount = ((float)shakeCount / shakeCountMax);
 	}
 
 	public void finishShaking() {

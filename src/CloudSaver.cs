@@ -37,8 +37,7 @@ public class SaveData
 			bf.Binder = new SaveDataBinder();
 			ms.Write(data, 0, data.Length);
 			ms.Seek(0, SeekOrigin.Begin);
-			SaveData ret = (SaveData)bf.Deserialize(ms);
-			return ret;
+			return (SaveData)bf.Deserialize(ms);
 		}
 	}
 }

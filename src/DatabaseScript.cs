@@ -154,7 +154,7 @@ public class DatabaseScript : MonoBehaviour
 		for (int i = 0 ; i < arrayGOUpgChar.Count ; i++) {
 			characterBonusMultiplier += arrayGOUpgChar[i].GetComponent<UpgradeGOManager>().value * (arrayGOUpgChar[i].GetComponent<UpgradeGOManager>().sublevel + arrayGOUpgChar[i].GetComponent<UpgradeGOManager>().sublevelMax * (arrayGOUpgChar[i].GetComponent<UpgradeGOManager>().level - 1));
 		}
-        characterBonusMultiplier = (float)Math.Round((double)characterBonusMultiplier , 1 );
+        characterBonusMultiplier = (float)Math.Round(characterBonusMultiplier , 1 );
     }
 
     //mentions how many active route

@@ -701,8 +701,7 @@ public class MainScript : MonoBehaviour {
 				pos.x += 0.5f;
 			}
 			theUI.UITimerMain.transform.position = pos;
-			Vector3 rot = tukangKendang.transform.eulerAngles;
-			theUI.UITimerMain.transform.eulerAngles = rot;
+			theUI.UITimerMain.transform.eulerAngles = tukangKendang.transform.eulerAngles;
 			theUI.UITimerMain.transform.localScale = Vector3.one * 5;
 			theUI.UITimerMain.gameObject.SetActive(true);
 			theUI.showPopupMasKendangAktif();
@@ -803,10 +802,9 @@ public class MainScript : MonoBehaviour {
 			Debug.Log("Error .. " + w.error);
 		}
 		else {
-			string datastring = w.text;
 			// The reply is expected as day;month;year split on ';'. Text that is not a number
 			// makes Convert throw, which ends the coroutine.
-			string[] parsedData = datastring.Split(";"[0]);
+			string[] parsedData = w.text.Split(";"[0]);
 			
 			Database.currentDate = Convert.ToInt32(parsedData[0]);
 			Database.currentMonth = Convert.ToInt32(parsedData[1]);
