@@ -29,11 +29,11 @@ public class CameraControler : MonoBehaviour
     public void zoomToPlayer()
     {
         
-    Vector3 height2InitPos = mainScript.mainBus.GetComponent<BusScript>().posZoomPlayer;
+    Vector3 posZoomPlayer = mainScript.mainBus.GetComponent<BusScript>().posZoomPlayer;
         LeanTween.cancel(gameObject);
         // Move and rotate run together but rotation takes 0.6s, so the angle settles after the
         // position arrives.
-        LeanTween.move(gameObject, height2InitPos, 0.5f).setEase(LeanTweenType.easeInOutCirc);
+        LeanTween.move(gameObject, posZoomPlayer, 0.5f).setEase(LeanTweenType.easeInOutCirc);
         LeanTween.rotate(gameObject, rotZoomPlayer, 0.6f);
 
         

@@ -101,9 +101,9 @@ public class KuponChecker : MonoBehaviour {
 			int jmlH;
 			int.TryParse(kodeDariInput.Substring(12), out jmlH);
 
-			int a=PlayerPrefs.GetInt("NgamNonDataDailyLongRewardCollected");
+			int rewardDaysCollected=PlayerPrefs.GetInt("NgamNonDataDailyLongRewardCollected");
 
-			PlayerPrefs.SetInt("NgamNonDataDailyLongRewardCollected",Mathf.Clamp(a-jmlH,0,30));
+			PlayerPrefs.SetInt("NgamNonDataDailyLongRewardCollected",Mathf.Clamp(rewardDaysCollected-jmlH,0,30));
 			mainScript.theUI.showPopupGeneric("data daily reward mundur "+jmlH.ToString()+" hari","Manteb!");
 			this.gameObject.SetActive(false);
 			return;

@@ -190,10 +190,10 @@ public class MainScript : MonoBehaviour {
 		// Prefab index is i-1, floored at 0. For example, with penumpangMax 3 the prefabs used are
 		// 0, 0, 1.
 		for (int i = 0; i < Database.penumpangMax; i++) {
-			int rand = i - 1;
-			if (rand < 0)
-				rand = 0;
-			addPenonton (rand);
+			int prefabIndex = i - 1;
+			if (prefabIndex < 0)
+				prefabIndex = 0;
+			addPenonton (prefabIndex);
 		}
 
 		if (feverMode) {
@@ -230,10 +230,10 @@ public class MainScript : MonoBehaviour {
 			
 			// The free cat sits 1 unit left of and 1.2 in front of the character. The event cat
 			// sits 1.2 in front only.
-			Vector3 KucingEventPos = mainChar.transform.position;
-			KucingEventPos.x--;
-			KucingEventPos.z -= 1.2f;
-			kucingKeberuntungan.transform.position = KucingEventPos;
+			Vector3 KucingPos = mainChar.transform.position;
+			KucingPos.x--;
+			KucingPos.z -= 1.2f;
+			kucingKeberuntungan.transform.position = KucingPos;
 		}
 
 		if (kucingKeberuntunganEvent) { // set posisi kucing event
@@ -374,11 +374,11 @@ public class MainScript : MonoBehaviour {
 	void setPushNotification(){
 		// 3600 × 20 = 72000 seconds, the notification delay. 72000 / 60 = 1200 minutes, the same
 		// cap as the offline earnings, so the amount shown matches the most a player can collect.
-		int TotalMinute = 3600 * 20;
+		int TotalSeconds = 3600 * 20;
 		// detik di 20 jam kemudian
-		float SatuMenit = TotalMinute / 60;
-		long GoldPer20Jam = (long)Math.Floor(SatuMenit * (0.3f * Database.getGoldPerMinute()));
-		LocalNotification.SendNotification(1, TotalMinute, "Ngamen Nonstop", LocalizationEditor.LEManager.GetLocString("textNotif")
+		float TotalMinutes = TotalSeconds / 60;
+		long GoldPer20Jam = (long)Math.Floor(TotalMinutes * (0.3f * Database.getGoldPerMinute()));
+		LocalNotification.SendNotification(1, TotalSeconds, "Ngamen Nonstop", LocalizationEditor.LEManager.GetLocString("textNotif")
 		                                   +" "+ Database.formatNumber(GoldPer20Jam), Color.red, true, true, true, "app_icon", LocalNotification.NotificationExecuteMode.Inexact);
 	}
 
@@ -778,16 +778,16 @@ public class MainScript : MonoBehaviour {
 		}
 
 		// Mengurangi sisa timer kendang
-		int minuteUI = (int)Mathf.RoundToInt ((float)(currentTimeInMinutes - lastSavedInMinutes) * 60);
-		timerWaitTukangKendang = timerWaitTukangKendang - minuteUI;
+		int elapsedSeconds = Mathf.RoundToInt ((float)(currentTimeInMinutes - lastSavedInMinutes) * 60);
+		timerWaitTukangKendang = timerWaitTukangKendang - elapsedSeconds;
 		if(timerWaitTukangKendang <0f) timerWaitTukangKendang = 0f;
-		timerWaitMasKendangAd = timerWaitMasKendangAd - minuteUI;
+		timerWaitMasKendangAd = timerWaitMasKendangAd - elapsedSeconds;
 		if(timerWaitMasKendangAd <0f) timerWaitMasKendangAd = 0f;
-		timerActiveTukangKendang = timerActiveTukangKendang - minuteUI;
+		timerActiveTukangKendang = timerActiveTukangKendang - elapsedSeconds;
 		if(timerActiveTukangKendang < 0f) timerActiveTukangKendang = 0f;
 
-		theUI.miniGameManager.timerMiniGame1 -= minuteUI;
-		theUI.miniGameManager.timerMiniGame2 -= minuteUI;
+		theUI.miniGameManager.timerMiniGame1 -= elapsedSeconds;
+		theUI.miniGameManager.timerMiniGame2 -= elapsedSeconds;
 
 		theUI.updateUI();
 		StartCoroutine (CheckServerDateHour ());

@@ -56,14 +56,14 @@ public class PenontonScript : MonoBehaviour {
 		showGoldGetUI();
 
 		if(GetComponentInChildren<Animator>() != null){
-			Animator temp = GetComponentInChildren<Animator>();
+			Animator animator = GetComponentInChildren<Animator>();
 			//set sama animasinya penonton sebelumnya
 			foreach(GameObject _go in mainScript.arrayPenonton){
 				// A clone shares its source's name, so this finds another spectator of the same
 				// kind and starts at its clip and time to stay in step with it.
 				if(_go.name == this.gameObject.name){
 					if(_go != this.gameObject){
-						temp.Play(_go.GetComponentInChildren<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name, 0, _go.GetComponentInChildren<Animator>().GetTime());
+						animator.Play(_go.GetComponentInChildren<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name, 0, _go.GetComponentInChildren<Animator>().GetTime());
 						break;
 					}
 				}

@@ -80,12 +80,12 @@ public class ShakeControler : MonoBehaviour {
 		acceleration -= avrgAcc;
 
 		int peakAcc = 0;
-		float vv = acceleration.sqrMagnitude;
-		if( vv > peakLevel2){
+		float sqrMagnitude = acceleration.sqrMagnitude;
+		if( sqrMagnitude > peakLevel2){
 			peakAcc = 1;
 		}
 
-		if (vv < -peakLevel2) {
+		if (sqrMagnitude < -peakLevel2) {
 			peakAcc = -1;
 		}
 

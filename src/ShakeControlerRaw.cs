@@ -38,12 +38,12 @@ public class ShakeControlerRaw : MonoBehaviour {
 		acceleration -= avrgAcc;
 
 		int peakAcc = 0;
-		float vv = acceleration.sqrMagnitude;
-		if( vv > peakLevel2){
+		float sqrMagnitude = acceleration.sqrMagnitude;
+		if( sqrMagnitude > peakLevel2){
 			peakAcc = 1;
 		}
 
-		if (vv < -peakLevel2) {
+		if (sqrMagnitude < -peakLevel2) {
 			peakAcc = -1;
 		}
 

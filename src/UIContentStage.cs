@@ -57,16 +57,16 @@ public class UIContentStage : MonoBehaviour {
 				);
 			}
 			else{
-				long p = mainScript.mainStageArray [myID].GetComponent<BusScript> ().price;
+				long price = mainScript.mainStageArray [myID].GetComponent<BusScript> ().price;
 				// Strict greater-than: gold exactly equal to the price does not show the badge.
-				if(mainScript.Database.gold > p){
+				if(mainScript.Database.gold > price){
 					transform.FindChild ("icon_new").gameObject.SetActive (true);
 				}
 				btn_upgrade.transform.FindChild ("icon").gameObject.SetActive (true);
 				btn_upgrade.transform.FindChild ("txt_price").gameObject.SetActive (true);
 
 				btn_upgrade.transform.FindChild ("Text").GetComponent<Text> ().text = "Beli";
-				btn_upgrade.transform.FindChild ("txt_price").GetComponent<Text> ().text = mainScript.Database.formatNumber(p);
+				btn_upgrade.transform.FindChild ("txt_price").GetComponent<Text> ().text = mainScript.Database.formatNumber(price);
 				// Buying is not handled in this row. The click only closes the upgrade panel.
 				btn_upgrade.onClick.AddListener(() =>
 				                                {

@@ -460,10 +460,10 @@ public class UIManager : MonoBehaviour {
     }
 
     public void updateSortingGoldGetUI() {
-        foreach (var obj in mainScript.arrayPenonton) {
+        foreach (var penonton in mainScript.arrayPenonton) {
             // The sibling order follows seat depth: index = penumpangMax - floor(z + 5). For
             // example, with penumpangMax 10 and z = -2.3, the index is 10 - floor(2.7) = 8.
-            obj.GetComponent<PenontonScript>().textUI.transform.SetSiblingIndex(mainScript.Database.penumpangMax - Mathf.FloorToInt(obj.GetComponent<PenontonScript>().currentSeat.transform.position.z + 5));
+            penonton.GetComponent<PenontonScript>().textUI.transform.SetSiblingIndex(mainScript.Database.penumpangMax - Mathf.FloorToInt(penonton.GetComponent<PenontonScript>().currentSeat.transform.position.z + 5));
         }
     }
 
