@@ -90,9 +90,9 @@ public class KecoaManager : MonoBehaviour {
 		
 		kecoa.gameObject.SetActive(true);
 
-		Vector3 posNew = new Vector3(0,0, Random.value*360);
+		Vector3 rotNew = new Vector3(0,0, Random.value*360);
 
-		kecoa.GetComponent<RectTransform>().localEulerAngles = posNew;
+		kecoa.GetComponent<RectTransform>().localEulerAngles = rotNew;
 	}
 
 	void Update()
